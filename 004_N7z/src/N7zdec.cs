@@ -34,6 +34,7 @@ namespace N7z
 			tCacheStreamData.length = dataLength;
 			tCacheStreamData.extractAllEntries = extractAllEntries;
 			tCacheStreamData.entriesData = entriesToExtract != null ? entriesToExtract : new List<Tuple<string, Stream>>();
+			tCacheStreamData.callerEntriesCount = tCacheStreamData.entriesData.Count;
 			tCacheStreamData.info = default(N7zipArchiveInfo);
 			tCacheStreamData.info.entries = new List<N7zipEntryInfo>();
 
@@ -59,6 +60,8 @@ namespace N7z
 			public long length;
 			public bool extractAllEntries;
 			public List<Tuple<string, Stream>> entriesData;
+			// Entries past this index were created by N7zdec itself and are closed with the entry.
+			public int callerEntriesCount;
 			public N7zipArchiveInfo info;
 		}
 
@@ -291,6 +294,17 @@ namespace N7z
 
 		public static int N7zCloseFileCallback(int streamID, IntPtr ptrName)
 		{
+			N7decStreamData tStreamData;
+			if (GetStreamData(streamID, out tStreamData))
+			{
+				var tName = GetEntryName(ptrName);
+				int tIndex = tStreamData.entriesData.FindIndex((Tuple<string, Stream> e) => { return e.Item1.Equals(tName); });
+				if (tIndex >= tStreamData.callerEntriesCount)
+				{
+					tStreamData.entriesData[tIndex].Item2.Dispose();
+					tStreamData.entriesData.RemoveAt(tIndex);
+				}
+			}
 			return 0;
 		}
 

@@ -31,6 +31,7 @@ namespace Velnetro.Common.Collections
             var newIndex = SortHelper.FindOrderPosition(0, this._indexMap.Count - 1, (int i) => this.Comparer(this.GetItem(i), newItem));
             this.ChangeHandler.Insert(newIndex, newItem);
             // The map is indexed by source position; the stored value is the target position.
+            this.ShiftFrom(newIndex, 1);
             this._indexMap.Insert(index, newIndex);
         }
 
@@ -41,8 +42,25 @@ namespace Velnetro.Common.Collections
 
         public void RemoveAt(int index)
         {
-            this.ChangeHandler.RemoveAt(this._indexMap[index]);
+            var target = this._indexMap[index];
+            this.ChangeHandler.RemoveAt(target);
             this._indexMap.RemoveAt(index);
+            this.ShiftFrom(target + 1, -1);
+        }
+
+        /// <summary>
+        /// Moves every kept target position at or past position by delta, so the map follows an
+        /// insert into or a removal from the target.
+        /// </summary>
+        private void ShiftFrom(int position, int delta)
+        {
+            for (int i = 0; i < this._indexMap.Count; i++)
+            {
+                if (this._indexMap[i] >= position)
+                {
+                    this._indexMap[i] += delta;
+                }
+            }
         }
 
         public void Clear()
