@@ -19,7 +19,7 @@ internal partial class Module1 {
 	[FixedAddressValueType]
 	internal static bool im;
 
-	/// <summary>The default domain was entered and needs uninitialization.</summary>
+	/// <summary>The default domain was entered and needs uninitialization; the native start-up sets it.</summary>
 	[FixedAddressValueType]
 	internal static bool ik;
 

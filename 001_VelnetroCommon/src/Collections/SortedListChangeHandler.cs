@@ -5,7 +5,7 @@ namespace Velnetro.Common.Collections
 {
     /// <summary>
     /// Keeps the target ordered by Comparer while items arrive in source order. _indexMap holds,
-    /// for each source index, the target position its item was placed at.
+    /// for each source index, the target position its item stands at now.
     /// </summary>
     public class SortedListChangeHandler<T> : IListChangeHandler<T>, IListChangeHandler
     {
