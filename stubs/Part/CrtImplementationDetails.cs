@@ -7,15 +7,11 @@ using System.Runtime.InteropServices;
 
 namespace b {
 	internal enum Progress {
-		Clear,
-		Started,
-		Finished
+		Clear
 	}
 
 	internal enum __scrt_native_startup_state {
-		__scrt_native_startup_not_started,
-		__scrt_native_startup_initializing,
-		__scrt_native_startup_initialized
+		__scrt_native_startup_not_started
 	}
 
 	/// <summary>
@@ -40,6 +36,7 @@ namespace b {
 			NestedException = nestedException;
 		}
 
+		/// <summary>The exception the clean-up threw after the one that stopped the load.</summary>
 		public Exception NestedException { get; }
 	}
 
