@@ -97,12 +97,14 @@ namespace Velnetro.Tests
             source.RemoveAt(7);
             Assert.Equal(5, limited.Count);
             source.RemoveAt(0);
-            Assert.Equal(new[] { 1, 2, 3, 4 }, target);
+            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, target);
+            source.Insert(1, 42);
+            Assert.Equal(new[] { 1, 42, 2, 3, 4 }, target);
 
             limited.Limit = -1;
             Assert.Empty(target);
             Assert.Equal(0, limited.Count);
-            Assert.Equal(4 + 1 + 3 + 1 + 1, countChanges);
+            Assert.Equal(4 + 1 + 3 + 1, countChanges);
         }
 
         [Fact]

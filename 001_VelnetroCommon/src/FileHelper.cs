@@ -208,7 +208,7 @@ namespace Velnetro.Common
                 if (!string.IsNullOrWhiteSpace(outPath))
                 {
                     var parent = Path.GetDirectoryName(outPath);
-                    if (parent != outPath && !Directory.Exists(parent))
+                    if (parent != outPath && parent != string.Empty && !Directory.Exists(parent))
                     {
                         return CheckOutputFoldeResult.NotExist;
                     }

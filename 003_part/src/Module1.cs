@@ -1476,11 +1476,16 @@ internal partial class Module1 {
 
 	/// <summary>
 	/// Reads count bytes from the managed stream through a temporary array and copies them into
-	/// buf. buf must have room for count bytes.
+	/// buf. Read is called until count bytes are in or the stream ends. buf must have room for
+	/// count bytes.
 	/// </summary>
 	internal static unsafe void sp(CMyStream* f, sbyte* buf, int count) {
 		byte[] array = new byte[count];
-		su((di*)((byte*)f + 24)).Read(array, 0, count);
+		int read = 0;
+		int got;
+		while (read < count && (got = su((di*)((byte*)f + 24)).Read(array, read, count - read)) > 0) {
+			read += got;
+		}
 		int num = 0;
 		if (0 < count) {
 			do {

@@ -40,10 +40,16 @@ namespace N7z
 
 			cacher.Add(cb.streamID, new Tuple<Stream, N7decStreamData>(stream, tCacheStreamData));
 
-			int result = N7zipLoader.Decode7zip(cb);
-
-			// Once the entry is removed, any later callback with this id gets -1 or 0, or false.
-			cacher.Remove(cb.streamID);
+			int result;
+			try
+			{
+				result = N7zipLoader.Decode7zip(cb);
+			}
+			finally
+			{
+				// Once the entry is removed, any later callback with this id gets -1 or 0, or false.
+				cacher.Remove(cb.streamID);
+			}
 
 			// The struct was copied into the cache, but its lists are shared references. Entries
 			// the callbacks add therefore show up in this local copy.
@@ -215,7 +221,7 @@ namespace N7z
 
 	            // Directories are created on disk only when extracting everything and the caller
 	            // supplied no target streams. They are still listed in info either way.
-	            if (tStreamData.extractAllEntries && tStreamData.entriesData.Count == 0 && IsInsideWorkingDirectory(name))
+	            if (tStreamData.extractAllEntries && tStreamData.callerEntriesCount == 0 && IsInsideWorkingDirectory(name))
 	            {
 	                if(!Directory.Exists(name))
 	                {

@@ -111,12 +111,18 @@ namespace Velnetro.Common.Collections
 
         void IListChangeHandler.Insert(int index, object newItem)
         {
-            // Once Count reaches Limit, further inserts are dropped whatever their index.
-            if (this.Count >= this.Limit)
+            // Inserts at or past the limit are dropped; one below it pushes the last held item out
+            // once Count reaches Limit.
+            if (index >= this.Limit)
             {
                 return;
             }
             this.ChangeHandler.Insert(index, newItem);
+            if (this.Count >= this.Limit)
+            {
+                this.ChangeHandler.RemoveAt(this.Limit);
+                return;
+            }
             this.Count++;
         }
 
@@ -128,6 +134,16 @@ namespace Velnetro.Common.Collections
                 return;
             }
             this.ChangeHandler.RemoveAt(index);
+            // The source item that moved up to the last held position refills the freed slot.
+            var range = this.GetRange(this.Count - 1, this.Count);
+            if (range != null)
+            {
+                foreach (var item in range)
+                {
+                    this.ChangeHandler.Insert(this.Count - 1, item);
+                    return;
+                }
+            }
             this.Count--;
         }
 

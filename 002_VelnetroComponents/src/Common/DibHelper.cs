@@ -26,16 +26,18 @@ namespace Velnetro.Components.Common
 
             var fileHeaderSize = Marshal.SizeOf(typeof(BITMAPFILEHEADER));
             var infoHeaderSize = info.biSize;
+            // BI_BITFIELDS after a 40-byte header puts its three 4-byte masks before the pixels.
+            var masksSize = info.biCompression == 3 && infoHeaderSize == 40 ? 12 : 0;
             // For example, a 40-byte header with 400 pixel bytes and a 14-byte file header gives
             // 454.
-            var fillSize = fileHeaderSize + info.biSize + info.biSizeImage;
+            var fillSize = fileHeaderSize + info.biSize + masksSize + info.biSizeImage;
             var fileHeader = BinaryStructConverter.ToByteArray(new BITMAPFILEHEADER()
             {
                 bfType = BITMAPFILEHEADER.BM,
                 bfSize = fillSize,
                 bfReserved1 = 0,
                 bfReserved2 = 0,
-                bfOffBits = fileHeaderSize + infoHeaderSize + info.biClrUsed * 4
+                bfOffBits = fileHeaderSize + infoHeaderSize + masksSize + info.biClrUsed * 4
             });
 
             var bitmapStream = new MemoryStream();
@@ -66,8 +68,9 @@ namespace Velnetro.Components.Common
             using (var sourceImage = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppPArgb))
             {
                 using (var g = Graphics.FromImage(sourceImage))
+                using (var bitmap = GetBitmap(bitmapSource))
                 {
-                    g.DrawImage(GetBitmap(bitmapSource), new Rectangle(0, 0, sourceImage.Width, sourceImage.Height));
+                    g.DrawImage(bitmap, new Rectangle(0, 0, sourceImage.Width, sourceImage.Height));
                 }
                 // Flipping vertically turns the rows bottom-up, which a positive biHeight
                 // requires.

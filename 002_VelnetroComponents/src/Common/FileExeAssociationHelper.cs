@@ -41,18 +41,19 @@ namespace Velnetro.Components.Common
 				appKeyKey.SetValue(string.Empty, fileExtensionDesc);
 
 				// The trailing ",0" picks the first icon inside the executable.
-				appKeyKey.CreateSubKey("DefaultIcon").SetValue("", "\"" + exePath + "\",0");
+				using (var iconKey = appKeyKey.CreateSubKey("DefaultIcon"))
+					iconKey.SetValue("", "\"" + exePath + "\",0");
 
 				using(var shellKey = appKeyKey.CreateSubKey(Win32ShellRegistry))
 				{
-					var editKey = shellKey.CreateSubKey("edit");
-					var editCommandKey = editKey.CreateSubKey("command");
-					// Quoting both the path and %1 keeps paths with spaces intact.
-					editCommandKey.SetValue("", "\"" + exePath + "\" \"%1\"");
+					using (var editKey = shellKey.CreateSubKey("edit"))
+					using (var editCommandKey = editKey.CreateSubKey("command"))
+						// Quoting both the path and %1 keeps paths with spaces intact.
+						editCommandKey.SetValue("", "\"" + exePath + "\" \"%1\"");
 
-					var openKey = shellKey.CreateSubKey("open");
-					var openCommandKey = openKey.CreateSubKey("command");
-					openCommandKey.SetValue("", "\"" + exePath + "\" \"%1\"");
+					using (var openKey = shellKey.CreateSubKey("open"))
+					using (var openCommandKey = openKey.CreateSubKey("command"))
+						openCommandKey.SetValue("", "\"" + exePath + "\" \"%1\"");
 				}
 			}
 

@@ -87,14 +87,14 @@ namespace Velnetro.Components.Common {
         }
 
         /// <summary>
-        /// Lets through only Tab and top-row or numpad digits; every other key, including Backspace
-        /// and arrows, is blocked. Pasted text is not filtered.
+        /// Lets through only Tab, top-row digits without Shift and numpad digits; every other key,
+        /// including Backspace and arrows, is blocked. Pasted text is not filtered.
         /// </summary>
         static void TextBox_KeyDown(object sender, KeyEventArgs e) {
             var key = e.Key;
             var ok =
                 key == Key.Tab ||
-                key >= Key.D0 && key <= Key.D9 ||
+                key >= Key.D0 && key <= Key.D9 && (e.KeyboardDevice.Modifiers & ModifierKeys.Shift) == 0 ||
                 key >= Key.NumPad0 && key <= Key.NumPad9;
 
             if (!ok)

@@ -48,7 +48,7 @@ namespace Velnetro.Components.View
       IntPtr hwnd = new WindowInteropHelper(this).EnsureHandle();
 
       var nIndex = -10;
-      var sysBackColorIndex = 5;
+      var sysBackColorIndex = 15;
       // This changes the background brush of the whole window class, so other windows sharing the
       // class are affected too.
       SetClassLong(hwnd, nIndex, User32.GetSysColorBrush(sysBackColorIndex));

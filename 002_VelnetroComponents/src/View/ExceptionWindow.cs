@@ -137,8 +137,8 @@ namespace Velnetro.Components.View
       _stack = GetTemplateChild("PART_Stack") as TextBox;
       if (_stack != null)
       {
-        // The stack part is optional; without it resize handling stays off, but the details button
-        // still uses _stack.
+        // The stack part is optional; without it resize handling stays off and the details button
+        // does nothing.
         SizeChanged += OnSizeChanged;
         _stack.Text = Exception.StackTrace;
       }
@@ -206,6 +206,9 @@ namespace Velnetro.Components.View
 
     private void ShowHideDetails()
     {
+      if (_stack == null)
+        return;
+
       if (_stack.Visibility == Visibility.Collapsed)
       {
         _sizeChangedByClick = true;
@@ -257,6 +260,10 @@ namespace Velnetro.Components.View
       {
         _sendReport.Visibility = Visibility.Visible;
         _sendResult.Visibility = Visibility.Hidden;
+      }
+      finally
+      {
+        webClient.Dispose();
       }
     }
 
