@@ -162,12 +162,12 @@ namespace Velnetro.Common
             {
                 return;
             }
-            var stack = new List<FileSystemInfo>();
-            stack.Add(new DirectoryInfo(rootFolder));
+            var queue = new List<FileSystemInfo>();
+            queue.Add(new DirectoryInfo(rootFolder));
 
-            for (int i = 0; i < stack.Count; i++)
+            for (int i = 0; i < queue.Count; i++)
             {
-                var fsi = stack[i];
+                var fsi = queue[i];
                 if (!onNode(fsi))
                 {
                     break;
@@ -175,8 +175,8 @@ namespace Velnetro.Common
                 if (fsi is DirectoryInfo dir)
                 {
                     // A folder's files are queued before its subfolders.
-                    stack.AddRange(dir.GetFiles());
-                    stack.AddRange(dir.GetDirectories());
+                    queue.AddRange(dir.GetFiles());
+                    queue.AddRange(dir.GetDirectories());
                 }
             }
         }
@@ -290,7 +290,7 @@ namespace Velnetro.Common
                 if (!string.IsNullOrEmpty(valString) && int.TryParse(valString, out int val))
                 {
                     max = Math.Max(max, val);
-                };
+                }
             }
             return max;
         }

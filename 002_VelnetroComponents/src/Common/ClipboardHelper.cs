@@ -80,14 +80,14 @@ namespace Velnetro.Components.Common
 
         public static void SetImageAsDib(BitmapSource imageSource, DataObject data)
         {
-            var dobArray = DibHelper.Write(imageSource);
-            data.SetData(DataFormats.Dib, dobArray, false);
+            var dibStream = DibHelper.Write(imageSource);
+            data.SetData(DataFormats.Dib, dibStream, false);
         }
 
         public static void SetImageAsPng(BitmapSource imageSource, DataObject data)
         {
-            var dobArray = ToPngStream(imageSource);
-            data.SetData(PngDataFormat, dobArray, false);
+            var pngStream = ToPngStream(imageSource);
+            data.SetData(PngDataFormat, pngStream, false);
         }
 
         /// <summary>

@@ -30,11 +30,11 @@ namespace Velnetro.Components.Common
             var masksSize = info.biCompression == 3 && infoHeaderSize == 40 ? 12 : 0;
             // For example, a 40-byte header with 400 pixel bytes and a 14-byte file header gives
             // 454.
-            var fillSize = fileHeaderSize + info.biSize + masksSize + info.biSizeImage;
+            var fileSize = fileHeaderSize + info.biSize + masksSize + info.biSizeImage;
             var fileHeader = BinaryStructConverter.ToByteArray(new BITMAPFILEHEADER()
             {
                 bfType = BITMAPFILEHEADER.BM,
-                bfSize = fillSize,
+                bfSize = fileSize,
                 bfReserved1 = 0,
                 bfReserved2 = 0,
                 bfOffBits = fileHeaderSize + infoHeaderSize + masksSize + info.biClrUsed * 4

@@ -29,11 +29,11 @@ namespace Velnetro.Components.Common {
                 if (input.IsLoaded)
                     TrySetTextBoxStyle(input);
                 else {
-                    input.Loaded += Ok;
+                    input.Loaded += OnLoaded;
                 }
 
-                void Ok(object sender, RoutedEventArgs b) {
-                    input.Loaded -= Ok;
+                void OnLoaded(object sender, RoutedEventArgs args) {
+                    input.Loaded -= OnLoaded;
                     TrySetTextBoxStyle(input);
                 }
             }

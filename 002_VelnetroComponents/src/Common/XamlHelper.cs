@@ -53,18 +53,18 @@ namespace Velnetro.Components.Common {
             if (visual == null)
                 yield break;
 
-            var stack = new List<DependencyObject>();
-            stack.Add(visual);
+            var queue = new List<DependencyObject>();
+            queue.Add(visual);
 
-            for (var i = 0; i < stack.Count; i++) {
-                visual = stack[i];
+            for (var i = 0; i < queue.Count; i++) {
+                visual = queue[i];
                 if (visual is T)
                     yield return (T)(object)visual;
 
                 var max = VisualTreeHelper.GetChildrenCount(visual);
                 for (var j = 0; j < max; j++) {
                     var child = VisualTreeHelper.GetChild(visual, j);
-                    stack.Add(child);
+                    queue.Add(child);
                 }
             }
         }
@@ -98,11 +98,11 @@ namespace Velnetro.Components.Common {
                 return;
 
             var taskWaiter = new TaskCompletionSource<object>();
-            fe.Loaded += Ok;
+            fe.Loaded += OnLoaded;
             await taskWaiter.Task;
 
-            void Ok(object sender, RoutedEventArgs b) {
-                fe.Loaded -= Ok;
+            void OnLoaded(object sender, RoutedEventArgs args) {
+                fe.Loaded -= OnLoaded;
                 taskWaiter.SetResult(null);
             }
         }
@@ -120,10 +120,10 @@ namespace Velnetro.Components.Common {
                 return;
             }
 
-            ui.IsVisibleChanged += Ok;
+            ui.IsVisibleChanged += OnIsVisibleChanged;
 
-            void Ok(object sender, DependencyPropertyChangedEventArgs args) {
-                ui.IsVisibleChanged -= Ok;
+            void OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs args) {
+                ui.IsVisibleChanged -= OnIsVisibleChanged;
                 
                 if (ui.IsVisible)
                     onIsVisible();
@@ -149,14 +149,14 @@ namespace Velnetro.Components.Common {
                 return;
 
             if (!ui.IsLoaded) {
-                ui.Loaded += Ok;
+                ui.Loaded += OnLoaded;
             }
             else {
                 FocusAsyncNow();
             }
 
-            void Ok(object sender, RoutedEventArgs eventArgs) {
-                ui.Loaded -= Ok;
+            void OnLoaded(object sender, RoutedEventArgs eventArgs) {
+                ui.Loaded -= OnLoaded;
                 FocusAsyncNow();
             }
 

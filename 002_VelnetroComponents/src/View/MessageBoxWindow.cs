@@ -115,7 +115,7 @@ namespace Velnetro.Components.View
         {
             // A message box is an edit box with no input, so the text box is still created but
             // collapsed and the edited text is discarded.
-            return EditModal(messageBoxText, caption, buttons, icon, defaultResult, null, out var x,
+            return EditModal(messageBoxText, caption, buttons, icon, defaultResult, null, out _,
                 MessageBoxInputType.None, int.MaxValue, 350, buttonOK, buttonCancel, buttonYes, buttonNo);
         }
 
@@ -175,13 +175,12 @@ namespace Velnetro.Components.View
                     _disableClosing = true;
 
                     // The handle exists by Loaded time, so the window style can be edited here.
-                    var helper = new WindowInteropHelper(this);
-                    var intPtr = helper.Handle;
-                    var currentStyle = User32.GetWindowLong(intPtr, GwlStyle)
+                    var hwnd = new WindowInteropHelper(this).Handle;
+                    var currentStyle = User32.GetWindowLong(hwnd, GwlStyle)
                                        &
                                        ~WsSysMenu;
 
-                    User32.SetWindowLong(intPtr, GwlStyle, currentStyle);
+                    User32.SetWindowLong(hwnd, GwlStyle, currentStyle);
                 }
 
                 var image = GetTemplateChild("PART_Image") as Image;
@@ -408,15 +407,15 @@ namespace Velnetro.Components.View
 
         private static void Beep(MessageBoxImage icon)
         {
-            if (icon == MessageBoxImage.Hand || icon == MessageBoxImage.Hand || icon == MessageBoxImage.Hand)
+            if (icon == MessageBoxImage.Hand || icon == MessageBoxImage.Stop || icon == MessageBoxImage.Error)
             {
                 SystemSounds.Hand.Play();
             }
-            else if (icon == MessageBoxImage.Exclamation || icon == MessageBoxImage.Exclamation)
+            else if (icon == MessageBoxImage.Exclamation || icon == MessageBoxImage.Warning)
             {
                 SystemSounds.Exclamation.Play();
             }
-            else if (icon == MessageBoxImage.Asterisk || icon == MessageBoxImage.Asterisk)
+            else if (icon == MessageBoxImage.Asterisk || icon == MessageBoxImage.Information)
             {
                 SystemSounds.Asterisk.Play();
             }

@@ -53,17 +53,17 @@ namespace Velnetro.Components.Common.DragDrops {
         /// handlers.
         /// </summary>
         public static Action OnDragDrop1(this UIElement element, Func<DragEventArgs, Action> tryDragDrop) {
-            element.DragOver += Ok1;
-            element.Drop += Ok2;
+            element.DragOver += OnDragOver;
+            element.Drop += OnDrop;
 
-            void Ok1(object sender, DragEventArgs e) {
+            void OnDragOver(object sender, DragEventArgs e) {
                 if (tryDragDrop(e) != null) {
                     e.Effects = e.ToCopyOrMoveEffects();
                     e.Handled = true;
                 }
             }
 
-            void Ok2(object sender, DragEventArgs e) {
+            void OnDrop(object sender, DragEventArgs e) {
                 var action = tryDragDrop(e);
                 if (action != null) {
                     e.Handled = true;
@@ -72,8 +72,8 @@ namespace Velnetro.Components.Common.DragDrops {
             }
 
             return () => {
-                element.DragOver -= Ok1;
-                element.Drop -= Ok2;
+                element.DragOver -= OnDragOver;
+                element.Drop -= OnDrop;
             };
         }
 
