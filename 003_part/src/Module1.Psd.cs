@@ -6,11 +6,11 @@ internal partial class Module1 {
 	/// Destroys each 42-byte image-resource block in [_First, _Last): its data vector at 30, then
 	/// its name string at 6.
 	/// </summary>
-	internal static unsafe void pu(psd.ImageResourceBlock* _First, psd.ImageResourceBlock* _Last, std.ci* _Al) {
+	internal static unsafe void _Destroy_range(psd.ImageResourceBlock* _First, psd.ImageResourceBlock* _Last, std.allocator_ImageResourceBlock* _Al) {
 		byte* current = (byte*)_First;
 		while (current != (byte*)_Last) {
-			ns((std.bj*)(current + 30));
-			of((std.bf*)(current + 6));
+			_Tidy((std.vector_char*)(current + 30));
+			_Tidy_deallocate((std.basic_string_char*)(current + 6));
 			current += 42;
 		}
 	}
@@ -21,13 +21,13 @@ internal partial class Module1 {
 	/// </summary>
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void ky(psd.Layer* p0);
+	internal static extern unsafe void Destruct(psd.Layer* p0);
 
 	/// <summary>
-	/// The stream's destructor, called with its basic_ios part as ss passes it; it lies in native
+	/// The stream's destructor, called with its basic_ios part as __vbaseDtor passes it; it lies in native
 	/// code outside this part.
 	/// </summary>
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void sr(CMyStream* p0);
+	internal static extern unsafe void Destruct(CMyStream* p0);
 }

@@ -6,26 +6,26 @@ using System.Runtime.ConstrainedExecution;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Threading;
-using b;
+using CrtImplementationDetails;
 
 internal partial class Module1 {
 	[FixedAddressValueType]
 	internal static Progress ig;
 
 	[FixedAddressValueType]
-	internal static int ii;
+	internal static int CurrentDomain_Uninitialized;
 
 	[FixedAddressValueType]
 	internal static Progress ij;
 
 	[FixedAddressValueType]
-	internal static int ip;
+	internal static int CurrentDomain_Initialized;
 
 	[FixedAddressValueType]
 	internal static Progress iq;
 
 	[FixedAddressValueType]
-	internal static bool it;
+	internal static bool CurrentDomain_IsDefaultDomain;
 
 	[FixedAddressValueType]
 	internal static Progress iu;
@@ -34,10 +34,10 @@ internal partial class Module1 {
 	internal static unsafe delegate*<void>* __onexitend_app_domain;
 
 	[FixedAddressValueType]
-	internal static unsafe void* jh;
+	internal static unsafe void* AtExitLock_lock;
 
 	[FixedAddressValueType]
-	internal static int ji;
+	internal static int AtExitLock_ref_count;
 
 	[FixedAddressValueType]
 	internal static uint __exit_list_size_app_domain;
@@ -81,87 +81,87 @@ internal partial class Module1 {
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bg* vb(std.bg* p0, long p1);
+	internal static extern unsafe std.basic_ostream_char* vb(std.basic_ostream_char* p0, long p1);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bg* vb(std.bg* p0, uint p1);
+	internal static extern unsafe std.basic_ostream_char* vb(std.basic_ostream_char* p0, uint p1);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bg* vb(std.bg* p0, int p1);
+	internal static extern unsafe std.basic_ostream_char* vb(std.basic_ostream_char* p0, int p1);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bg* vb(std.bg* p0, ushort p1);
+	internal static extern unsafe std.basic_ostream_char* vb(std.basic_ostream_char* p0, ushort p1);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bg* vb(std.bg* p0, short p1);
+	internal static extern unsafe std.basic_ostream_char* vb(std.basic_ostream_char* p0, short p1);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void vc(std.ca* p0);
+	internal static extern unsafe void vc(std.basic_ios_char* p0);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe long vd(std.bz* p0, sbyte* p1, long p2);
+	internal static extern unsafe long vd(std.basic_streambuf_char* p0, sbyte* p1, long p2);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.ca* ve(std.ca* p0);
+	internal static extern unsafe std.basic_ios_char* ve(std.basic_ios_char* p0);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte vf(std.ca* p0);
+	internal static extern unsafe sbyte vf(std.basic_ios_char* p0);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bz* vg(std.ca* p0);
+	internal static extern unsafe std.basic_streambuf_char* vg(std.basic_ios_char* p0);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void vh(std.ca* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2);
+	internal static extern unsafe void vh(std.basic_ios_char* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bg* vi(std.bg* p0);
+	internal static extern unsafe std.basic_ostream_char* vi(std.basic_ostream_char* p0);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void vj(std.bg* p0);
+	internal static extern unsafe void vj(std.basic_ostream_char* p0);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte vk(std.ca* p0, sbyte p1);
+	internal static extern unsafe sbyte vk(std.basic_ios_char* p0, sbyte p1);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bg* vl(std.ca* p0);
+	internal static extern unsafe std.basic_ostream_char* vl(std.basic_ios_char* p0);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int vm(std.bz* p0, sbyte p1);
+	internal static extern unsafe int vm(std.basic_streambuf_char* p0, sbyte p1);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bg* vn(std.bg* p0, sbyte p1);
+	internal static extern unsafe std.basic_ostream_char* vn(std.basic_ostream_char* p0, sbyte p1);
 
 	[DllImport("ucrtbase.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -242,12 +242,12 @@ internal partial class Module1 {
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void vr(std.bx* p0);
+	internal static extern unsafe void vr(std.basic_istream_char* p0);
 
 	[DllImport("msvcp140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bx* vs(std.bx* p0, std.bz* p1, [MarshalAs(UnmanagedType.U1)] bool p2, int p3);
+	internal static extern unsafe std.basic_istream_char* vs(std.basic_istream_char* p0, std.basic_streambuf_char* p1, [MarshalAs(UnmanagedType.U1)] bool p2, int p3);
 
 	[DllImport("ucrtbase.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -298,7 +298,7 @@ internal partial class Module1 {
 	/// Reverses the four bytes of *x in place to switch between big-endian and little-endian order.
 	/// For example, 0x11223344 becomes 0x44332211.
 	/// </summary>
-	internal static unsafe void jp(uint* x) {
+	internal static unsafe void SwapByteOrder(uint* x) {
 		byte first = *(byte*)x;
 		*(byte*)x = *((byte*)x + 3);
 		*((byte*)x + 3) = first;
@@ -307,7 +307,7 @@ internal partial class Module1 {
 		*((byte*)x + 2) = second;
 	}
 
-	internal static unsafe psd.Header* jr(psd.Header* p0) {
+	internal static unsafe psd.Header* Construct(psd.Header* p0) {
 		*(int*)p0 = 0;
 		*(short*)((byte*)p0 + 4) = 0;
 		*(short*)((byte*)p0 + 6) = 0;
@@ -320,31 +320,31 @@ internal partial class Module1 {
 		return p0;
 	}
 
-	internal static unsafe psd.Layer.LayerMask* jt(psd.Layer.LayerMask* p0) {
+	internal static unsafe psd.Layer.LayerMask* Construct(psd.Layer.LayerMask* p0) {
 		*(int*)p0 = 0;
 		*(int*)((byte*)p0 + 4) = 0;
 		*(int*)((byte*)p0 + 8) = 0;
 		*(int*)((byte*)p0 + 12) = 0;
 		*(int*)((byte*)p0 + 16) = 0;
-		std.bj* data = (std.bj*)((byte*)p0 + 22);
+		std.vector_char* data = (std.vector_char*)((byte*)p0 + 22);
 		((int*)data)[0] = 0;
 		((int*)data)[1] = 0;
 		((int*)data)[2] = 0;
 		return p0;
 	}
 
-	internal static unsafe void ju(psd.Layer.LayerMask* __unnamed000) => ns((std.bj*)((byte*)__unnamed000 + 22));
+	internal static unsafe void Destruct(psd.Layer.LayerMask* __unnamed000) => _Tidy((std.vector_char*)((byte*)__unnamed000 + 22));
 
-	internal static unsafe void jv(psd.Layer.LayerBlendingRanges* __unnamed000) => ns((std.bj*)__unnamed000);
+	internal static unsafe void Destruct(psd.Layer.LayerBlendingRanges* __unnamed000) => _Tidy((std.vector_char*)__unnamed000);
 
-	internal static unsafe psd.LayerInfo* jw(psd.LayerInfo* p0) {
+	internal static unsafe psd.LayerInfo* Construct(psd.LayerInfo* p0) {
 		*(short*)p0 = 0;
 		byte low = *(byte*)p0;
 		byte* high = (byte*)p0 + 1;
 		*(byte*)p0 = *high;
 		*high = low;
 		*((sbyte*)p0 + 2) = 0;
-		std.bo* layers = (std.bo*)((byte*)p0 + 3);
+		std.vector_Layer* layers = (std.vector_Layer*)((byte*)p0 + 3);
 		((int*)layers)[0] = 0;
 		((int*)layers)[1] = 0;
 		((int*)layers)[2] = 0;
@@ -356,42 +356,42 @@ internal partial class Module1 {
 	/// count, plus 10. For example, with 5 at +22, 0 at +30 and 6 at +34: ((6 - 0 + 1) &gt;&gt; 1)
 	/// + ((5 + 2) &gt;&gt; 1) = 3 + 3 = 6, and 6 * 2 + 10 = 22.
 	/// </summary>
-	internal static unsafe uint jx(psd.ImageResourceBlock* p0) {
+	internal static unsafe uint GetSize(psd.ImageResourceBlock* p0) {
 		byte* block = (byte*)p0;
 		return (((uint)(*(int*)(block + 34) - *(int*)(block + 30) + 1) >> 1) + ((uint)(*(int*)(block + 22) + 2) >> 1)) * 2u + 10u;
 	}
 
-	internal static unsafe void jz(psd.LayerInfo* __unnamed000) => mp((std.bo*)((byte*)__unnamed000 + 3));
+	internal static unsafe void Destruct(psd.LayerInfo* __unnamed000) => _Tidy((std.vector_Layer*)((byte*)__unnamed000 + 3));
 
-	internal static unsafe void kb(psd.GlobalLayerMaskInfo* __unnamed000) => ns((std.bj*)((byte*)__unnamed000 + 17));
+	internal static unsafe void Destruct(psd.GlobalLayerMaskInfo* __unnamed000) => _Tidy((std.vector_char*)((byte*)__unnamed000 + 17));
 
-	internal static unsafe void kc(psd.MultipleImageData* __unnamed000) => nh((std.bt*)((byte*)__unnamed000 + 14));
+	internal static unsafe void Destruct(psd.MultipleImageData* __unnamed000) => _Tidy((std.vector_vector_vector_char*)((byte*)__unnamed000 + 14));
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool ku(psd.psd* __unnamed000) => *((byte*)__unnamed000 + 122) != 0;
 
-	internal static unsafe psd.ExtraData* kv(psd.ExtraData* p0) {
+	internal static unsafe psd.ExtraData* Construct(psd.ExtraData* p0) {
 		*(int*)p0 = 0;
 		*(int*)((byte*)p0 + 4) = 0;
 		*(int*)((byte*)p0 + 8) = 0;
-		std.bj* data = (std.bj*)((byte*)p0 + 12);
+		std.vector_char* data = (std.vector_char*)((byte*)p0 + 12);
 		((int*)data)[0] = 0;
 		((int*)data)[1] = 0;
 		((int*)data)[2] = 0;
 		return p0;
 	}
 
-	internal static unsafe void kw(psd.ExtraData* __unnamed000) => ns((std.bj*)((byte*)__unnamed000 + 12));
+	internal static unsafe void Destruct(psd.ExtraData* __unnamed000) => _Tidy((std.vector_char*)((byte*)__unnamed000 + 12));
 
-	internal static unsafe void kx(psd.ImageData* __unnamed000) => nk((std.bu*)((byte*)__unnamed000 + 10));
+	internal static unsafe void Destruct(psd.ImageData* __unnamed000) => _Tidy((std.vector_vector_char*)((byte*)__unnamed000 + 10));
 
-	internal static unsafe void lb(std.bl* f) => md(f);
+	internal static unsafe void Destruct(std.vector_bm* f) => _Tidy(f);
 
-	internal static unsafe void ld(std.bn* f) => mj(f);
+	internal static unsafe void Destruct(std.vector_ImageResourceBlock* f) => _Tidy(f);
 
-	internal static unsafe void lg(std.bp* f) => mv(f);
+	internal static unsafe void Destruct(std.vector_ExtraData* f) => _Tidy(f);
 
-	internal static unsafe void li(std.bq* f) => nb(f);
+	internal static unsafe void Destruct(std.vector_ImageData* f) => _Tidy(f);
 
 	/// <summary>
 	/// Growth rule shared by the vector helpers. The new capacity is 1.5 times the current one, or
@@ -399,7 +399,7 @@ internal partial class Module1 {
 	/// with _Newsize 20 it gives 20. If 1.5 times the current capacity would exceed the element
 	/// limit, _Newsize is returned unchanged.
 	/// </summary>
-	internal static unsafe uint lk(std.bh* f, uint _Newsize) {
+	internal static unsafe uint _Calculate_growth(std.vector_pair* f, uint _Newsize) {
 		uint capacity = (uint)((((int*)f)[2] - ((int*)f)[0]) >> 3);
 		uint half = capacity >> 1;
 		// 536870911 is uint.MaxValue / 8, the most 8-byte elements one 32-bit allocation can hold.
@@ -410,38 +410,39 @@ internal partial class Module1 {
 		return grown >= _Newsize ? grown : _Newsize;
 	}
 
-	internal static unsafe void ll(std.bh* f) => ng(f);
+	internal static unsafe void Destruct(std.vector_pair* f) => _Tidy(f);
 
 	/// <summary>
 	/// Returns storage for _Count 8-byte elements, or null for a count of zero. A count above the
 	/// limit turns the byte size into uint.MaxValue so the shifted size cannot wrap to a small
 	/// value and the allocation fails instead.
 	/// </summary>
-	internal static unsafe std.br* lm(std.bs* f, uint _Count) {
+	internal static unsafe std.pair* allocate(std.allocator_pair* f, uint _Count) {
 		uint bytes = _Count << 3;
 		if (536870911u < _Count) {
 			bytes = uint.MaxValue;
 		}
 		void* ptr;
-		// Requests of 4096 bytes or more go through rl, and po relies on the same threshold to
-		// find the real block. Both sides must keep this value identical.
+		// Requests of 4096 bytes or more go through _Allocate_manually_vector_aligned, and
+		// _Deallocate relies on the same threshold to find the real block. Both sides must keep
+		// this value identical.
 		if (bytes >= 4096u) {
-			ptr = rl(bytes);
+			ptr = _Allocate_manually_vector_aligned(bytes);
 		} else if (bytes != 0u) {
 			ptr = @new(bytes);
 		} else {
 			ptr = null;
 		}
-		return (std.br*)ptr;
+		return (std.pair*)ptr;
 	}
 
-	internal static unsafe void ln(std.bs* __unnamed000, std.br* _Ptr, uint _Count) => po(_Ptr, _Count << 3);
+	internal static unsafe void deallocate(std.allocator_pair* __unnamed000, std.pair* _Ptr, uint _Count) => _Deallocate(_Ptr, _Count << 3);
 
 	/// <summary>
 	/// Swaps the three pointers of two byte vectors, so each takes over the other's storage without
 	/// copying. A self-swap returns early.
 	/// </summary>
-	internal static unsafe void lp(std.bj* f, std.bj* _Right) {
+	internal static unsafe void swap(std.vector_char* f, std.vector_char* _Right) {
 		if (f == _Right) {
 			return;
 		}
@@ -456,14 +457,14 @@ internal partial class Module1 {
 		((int*)_Right)[2] = end;
 	}
 
-	internal static unsafe void lr(std.bj* __unnamed000) => ns(__unnamed000);
+	internal static unsafe void Destruct(std.vector_char* __unnamed000) => _Tidy(__unnamed000);
 
 	/// <summary>
 	/// Small-string rule for wide strings. While the capacity at [5] is under 8, the characters
 	/// live inline in the object. Otherwise [0] points to heap storage. The returned pointer is one
 	/// past the last character, using the length at [4].
 	/// </summary>
-	internal static unsafe char* ls(std.bi* f) {
+	internal static unsafe char* _Unchecked_end(std.basic_string_wchar_t* f) {
 		char* ptr = (char*)f;
 		if (8u <= (uint)((int*)f)[5]) {
 			ptr = (char*)((int*)f)[0];
@@ -475,7 +476,7 @@ internal partial class Module1 {
 	/// Same rule for narrow strings, with an inline buffer of 16 bytes, so capacity 15 or less
 	/// stays inline.
 	/// </summary>
-	internal static unsafe sbyte* lv(std.bf* f) {
+	internal static unsafe sbyte* _Unchecked_end(std.basic_string_char* f) {
 		sbyte* ptr = (sbyte*)f;
 		if (16u <= (uint)((int*)f)[5]) {
 			ptr = (sbyte*)((int*)f)[0];
@@ -487,13 +488,13 @@ internal partial class Module1 {
 	/// Assignment from another string. Self-assignment is skipped because the source and target
 	/// would share the same buffer.
 	/// </summary>
-	internal static unsafe std.bf* lw(std.bf* f, std.bf* _Right) {
+	internal static unsafe std.basic_string_char* assign(std.basic_string_char* f, std.basic_string_char* _Right) {
 		if (f != _Right) {
 			sbyte* ptr = (sbyte*)_Right;
 			if (16u <= (uint)((int*)_Right)[5]) {
 				ptr = (sbyte*)((int*)_Right)[0];
 			}
-			ok(f, ptr, (uint)((int*)_Right)[4]);
+			assign(f, ptr, (uint)((int*)_Right)[4]);
 		}
 		return f;
 	}
@@ -502,29 +503,29 @@ internal partial class Module1 {
 
 	internal static unsafe void ma(std.cc* __unnamed000) { }
 
-	internal static unsafe std.ch* mb(std.cg* p0) => (std.ch*)p0;
+	internal static unsafe std.allocator_bm* _Getal(std.cg* p0) => (std.allocator_bm*)p0;
 
-	internal static unsafe void md(std.bl* f) {
+	internal static unsafe void _Tidy(std.vector_bm* f) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
-			po((void*)first, (uint)((int)((uint)((int*)f)[2] - first) >> 1 << 1));
+			_Deallocate((void*)first, (uint)((int)((uint)((int*)f)[2] - first) >> 1 << 1));
 			((int*)f)[0] = 0;
 			((int*)f)[1] = 0;
 			((int*)f)[2] = 0;
 		}
 	}
 
-	internal static unsafe void me(std.bl* f, psd.bm* _Newvec, uint _Newsize, uint _Newcapacity) {
+	internal static unsafe void _Change_array(std.vector_bm* f, psd.bm* _Newvec, uint _Newsize, uint _Newcapacity) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
-			po((void*)first, (uint)((int)((uint)((int*)f)[2] - first) >> 1 << 1));
+			_Deallocate((void*)first, (uint)((int)((uint)((int*)f)[2] - first) >> 1 << 1));
 		}
 		((int*)f)[0] = (int)_Newvec;
 		((int*)f)[1] = (int)((byte*)_Newvec + _Newsize * 2u);
 		((int*)f)[2] = (int)((byte*)_Newvec + _Newcapacity * 2u);
 	}
 
-	internal static unsafe uint mf(std.bl* f, uint _Newsize) {
+	internal static unsafe uint _Calculate_growth(std.vector_bm* f, uint _Newsize) {
 		uint capacity = (uint)((((int*)f)[2] - ((int*)f)[0]) >> 1);
 		uint half = capacity >> 1;
 		if (capacity > 2147483647u - half) {
@@ -534,14 +535,14 @@ internal partial class Module1 {
 		return grown >= _Newsize ? grown : _Newsize;
 	}
 
-	internal static unsafe psd.bm* mg(std.ch* p0, uint _Count) {
+	internal static unsafe psd.bm* allocate(std.allocator_bm* p0, uint _Count) {
 		uint bytes = _Count << 1;
 		if (2147483647u < _Count) {
 			bytes = uint.MaxValue;
 		}
 		void* ptr;
 		if (bytes >= 4096u) {
-			ptr = rl(bytes);
+			ptr = _Allocate_manually_vector_aligned(bytes);
 		} else if (bytes != 0u) {
 			ptr = @new(bytes);
 		} else {
@@ -550,33 +551,33 @@ internal partial class Module1 {
 		return (psd.bm*)ptr;
 	}
 
-	internal static unsafe void mh(std.ch* __unnamed000, psd.bm* _Ptr, uint _Count) => po(_Ptr, _Count << 1);
+	internal static unsafe void deallocate(std.allocator_bm* __unnamed000, psd.bm* _Ptr, uint _Count) => _Deallocate(_Ptr, _Count << 1);
 
-	internal static unsafe void mj(std.bn* f) {
+	internal static unsafe void _Tidy(std.vector_ImageResourceBlock* f) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
-			pu((psd.ImageResourceBlock*)first, (psd.ImageResourceBlock*)((int*)f)[1], (std.ci*)f);
+			_Destroy_range((psd.ImageResourceBlock*)first, (psd.ImageResourceBlock*)((int*)f)[1], (std.allocator_ImageResourceBlock*)f);
 			first = (uint)((int*)f)[0];
-			po((void*)first, (uint)((((int*)f)[2] - (int)first) / 42 * 42));
+			_Deallocate((void*)first, (uint)((((int*)f)[2] - (int)first) / 42 * 42));
 			((int*)f)[0] = 0;
 			((int*)f)[1] = 0;
 			((int*)f)[2] = 0;
 		}
 	}
 
-	internal static unsafe void mk(std.bn* f, psd.ImageResourceBlock* _Newvec, uint _Newsize, uint _Newcapacity) {
+	internal static unsafe void _Change_array(std.vector_ImageResourceBlock* f, psd.ImageResourceBlock* _Newvec, uint _Newsize, uint _Newcapacity) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
-			pu((psd.ImageResourceBlock*)first, (psd.ImageResourceBlock*)((int*)f)[1], (std.ci*)f);
+			_Destroy_range((psd.ImageResourceBlock*)first, (psd.ImageResourceBlock*)((int*)f)[1], (std.allocator_ImageResourceBlock*)f);
 			first = (uint)((int*)f)[0];
-			po((void*)first, (uint)((((int*)f)[2] - (int)first) / 42 * 42));
+			_Deallocate((void*)first, (uint)((((int*)f)[2] - (int)first) / 42 * 42));
 		}
 		((int*)f)[0] = (int)_Newvec;
 		((int*)f)[1] = (int)((byte*)_Newvec + _Newsize * 42u);
 		((int*)f)[2] = (int)((byte*)_Newvec + _Newcapacity * 42u);
 	}
 
-	internal static unsafe uint ml(std.bn* f, uint _Newsize) {
+	internal static unsafe uint _Calculate_growth(std.vector_ImageResourceBlock* f, uint _Newsize) {
 		uint capacity = (uint)((((int*)f)[2] - ((int*)f)[0]) / 42);
 		uint half = capacity >> 1;
 		// 102261126 is uint.MaxValue / 42, the element limit for the 42-byte blocks in this
@@ -592,14 +593,14 @@ internal partial class Module1 {
 	/// Element size is 42 bytes. A count above 102261126 would overflow the multiplication, so the
 	/// size is forced to uint.MaxValue instead.
 	/// </summary>
-	internal static unsafe psd.ImageResourceBlock* mm(std.ci* p0, uint _Count) {
+	internal static unsafe psd.ImageResourceBlock* allocate(std.allocator_ImageResourceBlock* p0, uint _Count) {
 		uint bytes = _Count * 42u;
 		if (102261126u < _Count) {
 			bytes = uint.MaxValue;
 		}
 		void* ptr;
 		if (bytes >= 4096u) {
-			ptr = rl(bytes);
+			ptr = _Allocate_manually_vector_aligned(bytes);
 		} else if (bytes != 0u) {
 			ptr = @new(bytes);
 		} else {
@@ -608,25 +609,25 @@ internal partial class Module1 {
 		return (psd.ImageResourceBlock*)ptr;
 	}
 
-	internal static unsafe void mn(std.ci* __unnamed000, psd.ImageResourceBlock* _Ptr, uint _Count) => po(_Ptr, _Count * 42u);
+	internal static unsafe void deallocate(std.allocator_ImageResourceBlock* __unnamed000, psd.ImageResourceBlock* _Ptr, uint _Count) => _Deallocate(_Ptr, _Count * 42u);
 
 	/// <summary>
 	/// Destroys every 189-byte layer in [first, last) before releasing the storage, then resets all
 	/// three pointers to zero. This lets a second call, or a later destructor, see an empty vector
 	/// and do nothing.
 	/// </summary>
-	internal static unsafe void mp(std.bo* f) {
+	internal static unsafe void _Tidy(std.vector_Layer* f) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
 			byte* last = (byte*)((int*)f)[1];
 			for (byte* layer = (byte*)first; layer != last; layer += 189) {
-				ky((psd.Layer*)layer);
+				Destruct((psd.Layer*)layer);
 			}
 			first = (uint)((int*)f)[0];
 			// The freed byte count is the capacity rounded down to whole elements. It must equal
-			// the size passed when the block was allocated, because po uses it to tell rl blocks
-			// from ordinary ones.
-			po((void*)first, (uint)((((int*)f)[2] - (int)first) / 189 * 189));
+			// the size passed when the block was allocated, because _Deallocate uses it to tell
+			// _Allocate_manually_vector_aligned blocks from ordinary ones.
+			_Deallocate((void*)first, (uint)((((int*)f)[2] - (int)first) / 189 * 189));
 			((int*)f)[0] = 0;
 			((int*)f)[1] = 0;
 			((int*)f)[2] = 0;
@@ -637,22 +638,22 @@ internal partial class Module1 {
 	/// Releases the old elements and storage, then adopts _Newvec. The caller must already have
 	/// moved or copied the live elements into _Newvec, because the old ones are destroyed here.
 	/// </summary>
-	internal static unsafe void mq(std.bo* f, psd.Layer* _Newvec, uint _Newsize, uint _Newcapacity) {
+	internal static unsafe void _Change_array(std.vector_Layer* f, psd.Layer* _Newvec, uint _Newsize, uint _Newcapacity) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
 			byte* last = (byte*)((int*)f)[1];
 			for (byte* layer = (byte*)first; layer != last; layer += 189) {
-				ky((psd.Layer*)layer);
+				Destruct((psd.Layer*)layer);
 			}
 			first = (uint)((int*)f)[0];
-			po((void*)first, (uint)((((int*)f)[2] - (int)first) / 189 * 189));
+			_Deallocate((void*)first, (uint)((((int*)f)[2] - (int)first) / 189 * 189));
 		}
 		((int*)f)[0] = (int)_Newvec;
 		((int*)f)[1] = (int)((byte*)_Newvec + _Newsize * 189u);
 		((int*)f)[2] = (int)((byte*)_Newvec + _Newcapacity * 189u);
 	}
 
-	internal static unsafe uint mr(std.bo* f, uint _Newsize) {
+	internal static unsafe uint _Calculate_growth(std.vector_Layer* f, uint _Newsize) {
 		uint capacity = (uint)((((int*)f)[2] - ((int*)f)[0]) / 189);
 		uint half = capacity >> 1;
 		if (capacity > 22724694u - half) {
@@ -662,14 +663,14 @@ internal partial class Module1 {
 		return grown >= _Newsize ? grown : _Newsize;
 	}
 
-	internal static unsafe psd.Layer* ms(std.cj* p0, uint _Count) {
+	internal static unsafe psd.Layer* allocate(std.allocator_Layer* p0, uint _Count) {
 		uint bytes = _Count * 189u;
 		if (22724694u < _Count) {
 			bytes = uint.MaxValue;
 		}
 		void* ptr;
 		if (bytes >= 4096u) {
-			ptr = rl(bytes);
+			ptr = _Allocate_manually_vector_aligned(bytes);
 		} else if (bytes != 0u) {
 			ptr = @new(bytes);
 		} else {
@@ -678,43 +679,43 @@ internal partial class Module1 {
 		return (psd.Layer*)ptr;
 	}
 
-	internal static unsafe void mt(std.cj* __unnamed000, psd.Layer* _Ptr, uint _Count) => po(_Ptr, _Count * 189u);
+	internal static unsafe void deallocate(std.allocator_Layer* __unnamed000, psd.Layer* _Ptr, uint _Count) => _Deallocate(_Ptr, _Count * 189u);
 
 	/// <summary>
 	/// Each 24-byte element owns a byte vector at offset 12, which is freed before the array
 	/// itself.
 	/// </summary>
-	internal static unsafe void mv(std.bp* f) {
+	internal static unsafe void _Tidy(std.vector_ExtraData* f) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
 			byte* last = (byte*)((int*)f)[1];
 			for (byte* item = (byte*)first; item != last; item += 24) {
-				ns((std.bj*)(item + 12));
+				_Tidy((std.vector_char*)(item + 12));
 			}
 			first = (uint)((int*)f)[0];
-			po((void*)first, (uint)((((int*)f)[2] - (int)first) / 24 * 24));
+			_Deallocate((void*)first, (uint)((((int*)f)[2] - (int)first) / 24 * 24));
 			((int*)f)[0] = 0;
 			((int*)f)[1] = 0;
 			((int*)f)[2] = 0;
 		}
 	}
 
-	internal static unsafe void mw(std.bp* f, psd.ExtraData* _Newvec, uint _Newsize, uint _Newcapacity) {
+	internal static unsafe void _Change_array(std.vector_ExtraData* f, psd.ExtraData* _Newvec, uint _Newsize, uint _Newcapacity) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
 			byte* last = (byte*)((int*)f)[1];
 			for (byte* item = (byte*)first; item != last; item += 24) {
-				ns((std.bj*)(item + 12));
+				_Tidy((std.vector_char*)(item + 12));
 			}
 			first = (uint)((int*)f)[0];
-			po((void*)first, (uint)((((int*)f)[2] - (int)first) / 24 * 24));
+			_Deallocate((void*)first, (uint)((((int*)f)[2] - (int)first) / 24 * 24));
 		}
 		((int*)f)[0] = (int)_Newvec;
 		((int*)f)[1] = (int)((byte*)_Newvec + _Newsize * 24u);
 		((int*)f)[2] = (int)((byte*)_Newvec + _Newcapacity * 24u);
 	}
 
-	internal static unsafe uint mx(std.bp* f, uint _Newsize) {
+	internal static unsafe uint _Calculate_growth(std.vector_ExtraData* f, uint _Newsize) {
 		uint capacity = (uint)((((int*)f)[2] - ((int*)f)[0]) / 24);
 		uint half = capacity >> 1;
 		if (capacity > 178956970u - half) {
@@ -724,14 +725,14 @@ internal partial class Module1 {
 		return grown >= _Newsize ? grown : _Newsize;
 	}
 
-	internal static unsafe psd.ExtraData* my(std.ck* p0, uint _Count) {
+	internal static unsafe psd.ExtraData* allocate(std.allocator_ExtraData* p0, uint _Count) {
 		uint bytes = _Count * 24u;
 		if (178956970u < _Count) {
 			bytes = uint.MaxValue;
 		}
 		void* ptr;
 		if (bytes >= 4096u) {
-			ptr = rl(bytes);
+			ptr = _Allocate_manually_vector_aligned(bytes);
 		} else if (bytes != 0u) {
 			ptr = @new(bytes);
 		} else {
@@ -740,42 +741,42 @@ internal partial class Module1 {
 		return (psd.ExtraData*)ptr;
 	}
 
-	internal static unsafe void mz(std.ck* __unnamed000, psd.ExtraData* _Ptr, uint _Count) => po(_Ptr, _Count * 24u);
+	internal static unsafe void deallocate(std.allocator_ExtraData* __unnamed000, psd.ExtraData* _Ptr, uint _Count) => _Deallocate(_Ptr, _Count * 24u);
 
 	/// <summary>
-	/// Each 22-byte element owns a vector of byte vectors at offset 10, released through nk.
+	/// Each 22-byte element owns a vector of byte vectors at offset 10, released through _Tidy.
 	/// </summary>
-	internal static unsafe void nb(std.bq* f) {
+	internal static unsafe void _Tidy(std.vector_ImageData* f) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
 			byte* last = (byte*)((int*)f)[1];
 			for (byte* item = (byte*)first; item != last; item += 22) {
-				nk((std.bu*)(item + 10));
+				_Tidy((std.vector_vector_char*)(item + 10));
 			}
 			first = (uint)((int*)f)[0];
-			po((void*)first, (uint)((((int*)f)[2] - (int)first) / 22 * 22));
+			_Deallocate((void*)first, (uint)((((int*)f)[2] - (int)first) / 22 * 22));
 			((int*)f)[0] = 0;
 			((int*)f)[1] = 0;
 			((int*)f)[2] = 0;
 		}
 	}
 
-	internal static unsafe void nc(std.bq* f, psd.ImageData* _Newvec, uint _Newsize, uint _Newcapacity) {
+	internal static unsafe void _Change_array(std.vector_ImageData* f, psd.ImageData* _Newvec, uint _Newsize, uint _Newcapacity) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
 			byte* last = (byte*)((int*)f)[1];
 			for (byte* item = (byte*)first; item != last; item += 22) {
-				nk((std.bu*)(item + 10));
+				_Tidy((std.vector_vector_char*)(item + 10));
 			}
 			first = (uint)((int*)f)[0];
-			po((void*)first, (uint)((((int*)f)[2] - (int)first) / 22 * 22));
+			_Deallocate((void*)first, (uint)((((int*)f)[2] - (int)first) / 22 * 22));
 		}
 		((int*)f)[0] = (int)_Newvec;
 		((int*)f)[1] = (int)((byte*)_Newvec + _Newsize * 22u);
 		((int*)f)[2] = (int)((byte*)_Newvec + _Newcapacity * 22u);
 	}
 
-	internal static unsafe uint nd(std.bq* f, uint _Newsize) {
+	internal static unsafe uint _Calculate_growth(std.vector_ImageData* f, uint _Newsize) {
 		uint capacity = (uint)((((int*)f)[2] - ((int*)f)[0]) / 22);
 		uint half = capacity >> 1;
 		if (capacity > 195225786u - half) {
@@ -785,14 +786,14 @@ internal partial class Module1 {
 		return grown >= _Newsize ? grown : _Newsize;
 	}
 
-	internal static unsafe psd.ImageData* ne(std.cl* p0, uint _Count) {
+	internal static unsafe psd.ImageData* allocate(std.allocator_ImageData* p0, uint _Count) {
 		uint bytes = _Count * 22u;
 		if (195225786u < _Count) {
 			bytes = uint.MaxValue;
 		}
 		void* ptr;
 		if (bytes >= 4096u) {
-			ptr = rl(bytes);
+			ptr = _Allocate_manually_vector_aligned(bytes);
 		} else if (bytes != 0u) {
 			ptr = @new(bytes);
 		} else {
@@ -801,69 +802,69 @@ internal partial class Module1 {
 		return (psd.ImageData*)ptr;
 	}
 
-	internal static unsafe void nf(std.cl* __unnamed000, psd.ImageData* _Ptr, uint _Count) => po(_Ptr, _Count * 22u);
+	internal static unsafe void deallocate(std.allocator_ImageData* __unnamed000, psd.ImageData* _Ptr, uint _Count) => _Deallocate(_Ptr, _Count * 22u);
 
-	internal static unsafe void ng(std.bh* f) {
+	internal static unsafe void _Tidy(std.vector_pair* f) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
-			po((void*)first, (uint)((int)((uint)((int*)f)[2] - first) >> 3 << 3));
+			_Deallocate((void*)first, (uint)((int)((uint)((int*)f)[2] - first) >> 3 << 3));
 			((int*)f)[0] = 0;
 			((int*)f)[1] = 0;
 			((int*)f)[2] = 0;
 		}
 	}
 
-	internal static unsafe void nh(std.bt* f) {
+	internal static unsafe void _Tidy(std.vector_vector_vector_char* f) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
 			byte* last = (byte*)((int*)f)[1];
 			for (byte* item = (byte*)first; item != last; item += 12) {
-				nk((std.bu*)item);
+				_Tidy((std.vector_vector_char*)item);
 			}
 			first = (uint)((int*)f)[0];
-			po((void*)first, (uint)((((int*)f)[2] - (int)first) / 12 * 12));
+			_Deallocate((void*)first, (uint)((((int*)f)[2] - (int)first) / 12 * 12));
 			((int*)f)[0] = 0;
 			((int*)f)[1] = 0;
 			((int*)f)[2] = 0;
 		}
 	}
 
-	internal static unsafe std.co* ni(std.cn* p0) => (std.co*)p0;
+	internal static unsafe std.allocator_vector_char* _Getal(std.cn* p0) => (std.allocator_vector_char*)p0;
 
 	/// <summary>
-	/// Elements are 12-byte byte vectors, each freed by ns before the outer array is released.
+	/// Elements are 12-byte byte vectors, each freed by _Tidy before the outer array is released.
 	/// </summary>
-	internal static unsafe void nk(std.bu* f) {
+	internal static unsafe void _Tidy(std.vector_vector_char* f) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
 			byte* last = (byte*)((int*)f)[1];
 			for (byte* item = (byte*)first; item != last; item += 12) {
-				ns((std.bj*)item);
+				_Tidy((std.vector_char*)item);
 			}
 			first = (uint)((int*)f)[0];
-			po((void*)first, (uint)((((int*)f)[2] - (int)first) / 12 * 12));
+			_Deallocate((void*)first, (uint)((((int*)f)[2] - (int)first) / 12 * 12));
 			((int*)f)[0] = 0;
 			((int*)f)[1] = 0;
 			((int*)f)[2] = 0;
 		}
 	}
 
-	internal static unsafe void nl(std.bu* f, std.bj* _Newvec, uint _Newsize, uint _Newcapacity) {
+	internal static unsafe void _Change_array(std.vector_vector_char* f, std.vector_char* _Newvec, uint _Newsize, uint _Newcapacity) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
 			byte* last = (byte*)((int*)f)[1];
 			for (byte* item = (byte*)first; item != last; item += 12) {
-				ns((std.bj*)item);
+				_Tidy((std.vector_char*)item);
 			}
 			first = (uint)((int*)f)[0];
-			po((void*)first, (uint)((((int*)f)[2] - (int)first) / 12 * 12));
+			_Deallocate((void*)first, (uint)((((int*)f)[2] - (int)first) / 12 * 12));
 		}
 		((int*)f)[0] = (int)_Newvec;
 		((int*)f)[1] = (int)((byte*)_Newvec + _Newsize * 12u);
 		((int*)f)[2] = (int)((byte*)_Newvec + _Newcapacity * 12u);
 	}
 
-	internal static unsafe uint nm(std.bu* f, uint _Newsize) {
+	internal static unsafe uint _Calculate_growth(std.vector_vector_char* f, uint _Newsize) {
 		uint capacity = (uint)((((int*)f)[2] - ((int*)f)[0]) / 12);
 		uint half = capacity >> 1;
 		if (capacity > 357913941u - half) {
@@ -873,37 +874,37 @@ internal partial class Module1 {
 		return grown >= _Newsize ? grown : _Newsize;
 	}
 
-	internal static unsafe std.bj* nn(std.co* p0, uint _Count) {
+	internal static unsafe std.vector_char* allocate(std.allocator_vector_char* p0, uint _Count) {
 		uint bytes = _Count * 12u;
 		if (357913941u < _Count) {
 			bytes = uint.MaxValue;
 		}
 		void* ptr;
 		if (bytes >= 4096u) {
-			ptr = rl(bytes);
+			ptr = _Allocate_manually_vector_aligned(bytes);
 		} else if (bytes != 0u) {
 			ptr = @new(bytes);
 		} else {
 			ptr = null;
 		}
-		return (std.bj*)ptr;
+		return (std.vector_char*)ptr;
 	}
 
-	internal static unsafe void no(std.co* __unnamed000, std.bj* _Ptr, uint _Count) => po(_Ptr, _Count * 12u);
+	internal static unsafe void deallocate(std.allocator_vector_char* __unnamed000, std.vector_char* _Ptr, uint _Count) => _Deallocate(_Ptr, _Count * 12u);
 
 	internal static unsafe sbyte** np(std.cp* f) => (sbyte**)((byte*)f + 4);
 
-	internal static unsafe std.bw* nq(std.cp* f) => (std.bw*)f;
+	internal static unsafe std.allocator_char* nq(std.cp* f) => (std.allocator_char*)f;
 
 	/// <summary>
 	/// Frees a byte vector. The allocation size is the capacity in bytes (end of storage minus
-	/// first), matching the size rg or nt set up. An already-empty vector with first == 0 is left
+	/// first), matching the size _Buy or _Change_array set up. An already-empty vector with first == 0 is left
 	/// untouched.
 	/// </summary>
-	internal static unsafe void ns(std.bj* f) {
+	internal static unsafe void _Tidy(std.vector_char* f) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
-			po((void*)first, (uint)((int*)f)[2] - first);
+			_Deallocate((void*)first, (uint)((int*)f)[2] - first);
 			((int*)f)[0] = 0;
 			((int*)f)[1] = 0;
 			((int*)f)[2] = 0;
@@ -914,17 +915,17 @@ internal partial class Module1 {
 	/// Replaces the storage with _Newvec. Size and capacity are byte counts here, so the element
 	/// size is 1.
 	/// </summary>
-	internal static unsafe void nt(std.bj* f, sbyte* _Newvec, uint _Newsize, uint _Newcapacity) {
+	internal static unsafe void _Change_array(std.vector_char* f, sbyte* _Newvec, uint _Newsize, uint _Newcapacity) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
-			po((void*)first, (uint)((int*)f)[2] - first);
+			_Deallocate((void*)first, (uint)((int*)f)[2] - first);
 		}
 		((int*)f)[0] = (int)_Newvec;
 		((int*)f)[1] = (int)(_Newvec + _Newsize);
 		((int*)f)[2] = (int)(_Newvec + _Newcapacity);
 	}
 
-	internal static unsafe uint nu(std.bj* f, uint _Newsize) {
+	internal static unsafe uint _Calculate_growth(std.vector_char* f, uint _Newsize) {
 		uint capacity = (uint)(((int*)f)[2] - ((int*)f)[0]);
 		uint half = capacity >> 1;
 		if (capacity > 2147483647u - half) {
@@ -934,30 +935,30 @@ internal partial class Module1 {
 		return grown >= _Newsize ? grown : _Newsize;
 	}
 
-	internal static unsafe void nv(std.bj* __unnamed000, sbyte* _First, sbyte* _Last) { }
+	internal static unsafe void _Destroy(std.vector_char* __unnamed000, sbyte* _First, sbyte* _Last) { }
 
-	internal static unsafe void nw(std.bj* __unnamed000, sbyte* _First, sbyte* _Last, sbyte* _Dest) => memmove(_Dest, _First, (uint)(_Last - _First));
+	internal static unsafe void _Umove_if_noexcept(std.vector_char* __unnamed000, sbyte* _First, sbyte* _Last, sbyte* _Dest) => memmove(_Dest, _First, (uint)(_Last - _First));
 
-	internal static unsafe void nx(std.ce._Bxty* __unnamed000) { }
+	internal static unsafe void Destruct(std._String_val_char._Bxty* __unnamed000) { }
 
-	internal static unsafe void oa(std.cf._Bxty* __unnamed000) { }
+	internal static unsafe void Destruct(std._String_val_wchar_t._Bxty* __unnamed000) { }
 
 	/// <summary>
 	/// Heap storage holds capacity + 1 characters of 2 bytes each. For example, a capacity of 10
 	/// frees 22 bytes. Afterwards the string is empty and inline, with capacity 7 and a terminating
 	/// zero.
 	/// </summary>
-	internal static unsafe void ob(std.bi* f) {
+	internal static unsafe void _Tidy_deallocate(std.basic_string_wchar_t* f) {
 		uint capacity = (uint)((int*)f)[5];
 		if (8u <= capacity) {
-			po((void*)((int*)f)[0], capacity * 2u + 2u);
+			_Deallocate((void*)((int*)f)[0], capacity * 2u + 2u);
 		}
 		((int*)f)[4] = 0;
 		((int*)f)[5] = 7;
 		*(short*)f = 0;
 	}
 
-	internal static unsafe void oc(std.bi* f) {
+	internal static unsafe void _Tidy_init(std.basic_string_wchar_t* f) {
 		((int*)f)[4] = 0;
 		((int*)f)[5] = 7;
 		*(short*)f = 0;
@@ -967,7 +968,7 @@ internal partial class Module1 {
 	/// Sets the length and writes the terminator. The caller must ensure _Newsize does not exceed
 	/// the current capacity, since nothing here checks it.
 	/// </summary>
-	internal static unsafe void od(std.bi* f, uint _Newsize) {
+	internal static unsafe void _Eos(std.basic_string_wchar_t* f, uint _Newsize) {
 		((int*)f)[4] = (int)_Newsize;
 		char* ptr = (char*)f;
 		if (8u <= (uint)((int*)f)[5]) {
@@ -980,23 +981,23 @@ internal partial class Module1 {
 	/// Heap storage holds capacity + 1 bytes. Afterwards the string is empty and inline, with
 	/// capacity 15.
 	/// </summary>
-	internal static unsafe void of(std.bf* f) {
+	internal static unsafe void _Tidy_deallocate(std.basic_string_char* f) {
 		uint capacity = (uint)((int*)f)[5];
 		if (16u <= capacity) {
-			po((void*)((int*)f)[0], capacity + 1u);
+			_Deallocate((void*)((int*)f)[0], capacity + 1u);
 		}
 		((int*)f)[4] = 0;
 		((int*)f)[5] = 15;
 		*(sbyte*)f = 0;
 	}
 
-	internal static unsafe void og(std.bf* f) {
+	internal static unsafe void _Tidy_init(std.basic_string_char* f) {
 		((int*)f)[4] = 0;
 		((int*)f)[5] = 15;
 		*(sbyte*)f = 0;
 	}
 
-	internal static unsafe void oh(std.bf* f, uint _Newsize) {
+	internal static unsafe void _Eos(std.basic_string_char* f, uint _Newsize) {
 		((int*)f)[4] = (int)_Newsize;
 		sbyte* ptr = (sbyte*)f;
 		if (16u <= (uint)((int*)f)[5]) {
@@ -1005,33 +1006,33 @@ internal partial class Module1 {
 		*(ptr + _Newsize) = 0;
 	}
 
-	internal static unsafe uint oi(std.bf* __unnamed000) => 2147483647u;
+	internal static unsafe uint max_size(std.basic_string_char* __unnamed000) => 2147483647u;
 
-	internal static unsafe void oo(std.bw* __unnamed000, sbyte* _Ptr, uint _Count) => po(_Ptr, _Count);
+	internal static unsafe void deallocate(std.allocator_char* __unnamed000, sbyte* _Ptr, uint _Count) => _Deallocate(_Ptr, _Count);
 
-	internal static unsafe void op(std.bl* __unnamed000, psd.bm* _First, psd.bm* _Last) { }
+	internal static unsafe void _Destroy(std.vector_bm* __unnamed000, psd.bm* _First, psd.bm* _Last) { }
 
-	internal static unsafe std.cq* oq(std.cm* f) => (std.cq*)f;
+	internal static unsafe std.allocator_vector_vector_char* _Getal(std.cm* f) => (std.allocator_vector_vector_char*)f;
 
-	internal static unsafe void os(std.bt* __unnamed000, std.bu* _First, std.bu* _Last) {
+	internal static unsafe void _Destroy(std.vector_vector_vector_char* __unnamed000, std.vector_vector_char* _First, std.vector_vector_char* _Last) {
 		byte* current = (byte*)_First;
 		while (current != (byte*)_Last) {
-			nk((std.bu*)current);
+			_Tidy((std.vector_vector_char*)current);
 			current += 12;
 		}
 	}
 
-	internal static unsafe void ot(std.cq* __unnamed000, std.bu* _Ptr, uint _Count) => po(_Ptr, _Count * 12u);
+	internal static unsafe void deallocate(std.allocator_vector_vector_char* __unnamed000, std.vector_vector_char* _Ptr, uint _Count) => _Deallocate(_Ptr, _Count * 12u);
 
-	internal static unsafe void ou(std.bu* __unnamed000, std.bj* _First, std.bj* _Last) {
+	internal static unsafe void _Destroy(std.vector_vector_char* __unnamed000, std.vector_char* _First, std.vector_char* _Last) {
 		byte* current = (byte*)_First;
 		while (current != (byte*)_Last) {
-			ns((std.bj*)current);
+			_Tidy((std.vector_char*)current);
 			current += 12;
 		}
 	}
 
-	internal static unsafe std.bg* oz(std.bg* _Ostr, std.bf* _Str) {
+	internal static unsafe std.basic_ostream_char* op_LeftShift(std.basic_ostream_char* _Ostr, std.basic_string_char* _Str) {
 		uint size = (uint)((int*)_Str)[4];
 		sbyte* ptr = (sbyte*)_Str;
 		if (16u <= (uint)((int*)_Str)[5]) {
@@ -1040,17 +1041,17 @@ internal partial class Module1 {
 		return ri(_Ostr, ptr, size);
 	}
 
-	internal static unsafe std.br* pb(std.br* p0) => p0;
+	internal static unsafe std.pair* _Unfancy(std.pair* p0) => p0;
 
 	/// <summary>
 	/// If constructing the element throws, the finally block releases it, so a failed insert leaks
 	/// nothing. After success, flag prevents that release.
 	/// </summary>
-	internal static unsafe void pc(std.bs* __unnamed000, std.br* _Ptr, short* _Val1, uint* _Val2) {
-		std.br* ptr = _Ptr;
+	internal static unsafe void construct(std.allocator_pair* __unnamed000, std.pair* _Ptr, short* _Val1, uint* _Val2) {
+		std.pair* ptr = _Ptr;
 		bool flag = false;
 		try {
-			rj(_Ptr, _Val1, _Val2);
+			Construct(_Ptr, _Val1, _Val2);
 			flag = true;
 		} finally {
 			if (!flag) {
@@ -1059,34 +1060,36 @@ internal partial class Module1 {
 		}
 	}
 
-	internal static unsafe void pd(std.bs* __unnamed000, std.br* __unnamed001) { }
+	internal static unsafe void destroy(std.allocator_pair* __unnamed000, std.pair* __unnamed001) { }
 
-	internal static unsafe psd.ImageResourceBlock* pg(psd.ImageResourceBlock* p0) => p0;
+	internal static unsafe psd.ImageResourceBlock* _Unfancy(psd.ImageResourceBlock* p0) => p0;
 
-	internal static unsafe psd.Layer* pi(psd.Layer* p0) => p0;
+	internal static unsafe psd.Layer* _Unfancy(psd.Layer* p0) => p0;
 
-	internal static unsafe void pj(std.cj* __unnamed000, psd.Layer* _Ptr) => ky(_Ptr);
+	internal static unsafe void destroy(std.allocator_Layer* __unnamed000, psd.Layer* _Ptr) => Destruct(_Ptr);
 
-	internal static unsafe psd.ExtraData* pk(psd.ExtraData* p0) => p0;
+	internal static unsafe psd.ExtraData* _Unfancy(psd.ExtraData* p0) => p0;
 
-	internal static unsafe void pl(std.ck* __unnamed000, psd.ExtraData* _Ptr) => ns((std.bj*)((byte*)_Ptr + 12));
+	internal static unsafe void destroy(std.allocator_ExtraData* __unnamed000, psd.ExtraData* _Ptr) => _Tidy((std.vector_char*)((byte*)_Ptr + 12));
 
-	internal static unsafe psd.ImageData* pm(psd.ImageData* p0) => p0;
+	internal static unsafe psd.ImageData* _Unfancy(psd.ImageData* p0) => p0;
 
-	internal static unsafe void pn(std.cl* __unnamed000, psd.ImageData* _Ptr) => nk((std.bu*)((byte*)_Ptr + 10));
+	internal static unsafe void destroy(std.allocator_ImageData* __unnamed000, psd.ImageData* _Ptr) => _Tidy((std.vector_vector_char*)((byte*)_Ptr + 10));
 
 	/// <summary>
 	/// Frees memory obtained from the allocators in this class, and the byte count must match what
-	/// was requested. Blocks of 4096 bytes or more came from rl, so the real heap block starts at
-	/// the address stored in the 4 bytes just before _Ptr, and its size is 35 bytes larger.
+	/// was requested. Blocks of 4096 bytes or more came from _Allocate_manually_vector_aligned, so
+	/// the real heap block starts at the address stored in the 4 bytes just before _Ptr, and its
+	/// size is 35 bytes larger.
 	/// </summary>
-	internal static unsafe void po(void* _Ptr, uint _Bytes) {
+	internal static unsafe void _Deallocate(void* _Ptr, uint _Bytes) {
 		if (_Bytes >= 4096u) {
 			_Bytes += 35u;
 			uint container = (uint)((int*)_Ptr)[-1];
-			// The stored start must lie 4 to 35 bytes before _Ptr, the only range rl can produce.
-			// Any other value means the header was overwritten or the pointer did not come from
-			// rl, so the process stops instead of deleting a wrong address.
+			// The stored start must lie 4 to 35 bytes before _Ptr, the only range
+			// _Allocate_manually_vector_aligned can produce. Any other value means the header was
+			// overwritten or the pointer did not come from there, so the process stops instead of
+			// deleting a wrong address.
 			if ((uint)((int)_Ptr - (int)container - 4) <= 31u) {
 				_Ptr = (void*)container;
 			} else {
@@ -1096,55 +1099,55 @@ internal partial class Module1 {
 		delete(_Ptr, _Bytes);
 	}
 
-	internal static unsafe sbyte* ps(sbyte* p0) => p0;
+	internal static unsafe sbyte* _Unfancy(sbyte* p0) => p0;
 
-	internal static unsafe void pt(std.bw* __unnamed000, sbyte* __unnamed001) { }
+	internal static unsafe void destroy(std.allocator_char* __unnamed000, sbyte* __unnamed001) { }
 
-	internal static unsafe void pv(std.br* _First, std.br* _Last, std.bs* __unnamed002) { }
+	internal static unsafe void _Destroy_range(std.pair* _First, std.pair* _Last, std.allocator_pair* __unnamed002) { }
 
-	internal static unsafe void qb(psd.bm* __unnamed000, psd.bm* __unnamed001, std.ch* __unnamed002) { }
+	internal static unsafe void _Destroy_range(psd.bm* __unnamed000, psd.bm* __unnamed001, std.allocator_bm* __unnamed002) { }
 
-	internal static unsafe void qe(psd.Layer* _First, psd.Layer* _Last, std.cj* _Al) {
+	internal static unsafe void _Destroy_range(psd.Layer* _First, psd.Layer* _Last, std.allocator_Layer* _Al) {
 		byte* current = (byte*)_First;
 		while (current != (byte*)_Last) {
-			ky((psd.Layer*)current);
+			Destruct((psd.Layer*)current);
 			current += 189;
 		}
 	}
 
-	internal static unsafe void qg(psd.ExtraData* _First, psd.ExtraData* _Last, std.ck* _Al) {
+	internal static unsafe void _Destroy_range(psd.ExtraData* _First, psd.ExtraData* _Last, std.allocator_ExtraData* _Al) {
 		byte* current = (byte*)_First;
 		while (current != (byte*)_Last) {
-			ns((std.bj*)(current + 12));
+			_Tidy((std.vector_char*)(current + 12));
 			current += 24;
 		}
 	}
 
-	internal static unsafe void qi(psd.ImageData* _First, psd.ImageData* _Last, std.cl* _Al) {
+	internal static unsafe void _Destroy_range(psd.ImageData* _First, psd.ImageData* _Last, std.allocator_ImageData* _Al) {
 		byte* current = (byte*)_First;
 		while (current != (byte*)_Last) {
-			nk((std.bu*)(current + 10));
+			_Tidy((std.vector_vector_char*)(current + 10));
 			current += 22;
 		}
 	}
 
-	internal static unsafe void qk(std.bu* _First, std.bu* _Last, std.cq* __unnamed002) {
+	internal static unsafe void _Destroy_range(std.vector_vector_char* _First, std.vector_vector_char* _Last, std.allocator_vector_vector_char* __unnamed002) {
 		byte* current = (byte*)_First;
 		while (current != (byte*)_Last) {
-			nk((std.bu*)current);
+			_Tidy((std.vector_vector_char*)current);
 			current += 12;
 		}
 	}
 
-	internal static unsafe void ql(std.bj* _First, std.bj* _Last, std.co* __unnamed002) {
+	internal static unsafe void _Destroy_range(std.vector_char* _First, std.vector_char* _Last, std.allocator_vector_char* __unnamed002) {
 		byte* current = (byte*)_First;
 		while (current != (byte*)_Last) {
-			ns((std.bj*)current);
+			_Tidy((std.vector_char*)current);
 			current += 12;
 		}
 	}
 
-	internal static unsafe sbyte* qn(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.bw* __unnamed003) {
+	internal static unsafe sbyte* qn(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.allocator_char* __unnamed003) {
 		uint count = (uint)(_Last - _First);
 		memmove(_Dest, _First, count);
 		return _Dest + count;
@@ -1153,18 +1156,18 @@ internal partial class Module1 {
 	/// <summary>
 	/// Copies the 10 leading bytes and moves the nested vector, leaving A_0's vector empty.
 	/// </summary>
-	internal static unsafe psd.ImageData* qo(psd.ImageData* f, psd.ImageData* A_0) {
+	internal static unsafe psd.ImageData* MoveConstruct(psd.ImageData* f, psd.ImageData* A_0) {
 		((int*)f)[0] = ((int*)A_0)[0];
 		((int*)f)[1] = ((int*)A_0)[1];
 		*(ushort*)((byte*)f + 8) = *(ushort*)((byte*)A_0 + 8);
-		wd((std.bu*)((byte*)f + 10), (std.bu*)((byte*)A_0 + 10));
+		MoveConstruct((std.vector_vector_char*)((byte*)f + 10), (std.vector_vector_char*)((byte*)A_0 + 10));
 		return f;
 	}
 
 	/// <summary>
 	/// Copies the 22 leading bytes and moves the byte vector at offset 22 out of A_0.
 	/// </summary>
-	internal static unsafe psd.Layer.LayerMask* vz(psd.Layer.LayerMask* f, psd.Layer.LayerMask* A_0) {
+	internal static unsafe psd.Layer.LayerMask* MoveConstruct(psd.Layer.LayerMask* f, psd.Layer.LayerMask* A_0) {
 		((int*)f)[0] = ((int*)A_0)[0];
 		((int*)f)[1] = ((int*)A_0)[1];
 		((int*)f)[2] = ((int*)A_0)[2];
@@ -1172,7 +1175,7 @@ internal partial class Module1 {
 		((int*)f)[4] = ((int*)A_0)[4];
 		*((byte*)f + 20) = *((byte*)A_0 + 20);
 		*((byte*)f + 21) = *((byte*)A_0 + 21);
-		we((std.bj*)((byte*)f + 22), (std.bj*)((byte*)A_0 + 22));
+		MoveConstruct((std.vector_char*)((byte*)f + 22), (std.vector_char*)((byte*)A_0 + 22));
 		return f;
 	}
 
@@ -1180,7 +1183,7 @@ internal partial class Module1 {
 	/// Move constructor: takes over A_0's storage and empties A_0, so exactly one vector owns and
 	/// later frees the block.
 	/// </summary>
-	internal static unsafe std.bp* wa(std.bp* f, std.bp* A_0) {
+	internal static unsafe std.vector_ExtraData* MoveConstruct(std.vector_ExtraData* f, std.vector_ExtraData* A_0) {
 		((int*)f)[0] = ((int*)A_0)[0];
 		((int*)f)[1] = ((int*)A_0)[1];
 		((int*)f)[2] = ((int*)A_0)[2];
@@ -1190,7 +1193,7 @@ internal partial class Module1 {
 		return f;
 	}
 
-	internal static unsafe std.bq* wb(std.bq* f, std.bq* A_0) {
+	internal static unsafe std.vector_ImageData* MoveConstruct(std.vector_ImageData* f, std.vector_ImageData* A_0) {
 		((int*)f)[0] = ((int*)A_0)[0];
 		((int*)f)[1] = ((int*)A_0)[1];
 		((int*)f)[2] = ((int*)A_0)[2];
@@ -1200,7 +1203,7 @@ internal partial class Module1 {
 		return f;
 	}
 
-	internal static unsafe std.bh* wc(std.bh* f, std.bh* A_0) {
+	internal static unsafe std.vector_pair* MoveConstruct(std.vector_pair* f, std.vector_pair* A_0) {
 		((int*)f)[0] = ((int*)A_0)[0];
 		((int*)f)[1] = ((int*)A_0)[1];
 		((int*)f)[2] = ((int*)A_0)[2];
@@ -1210,22 +1213,22 @@ internal partial class Module1 {
 		return f;
 	}
 
-	internal static unsafe void qt(std.bt* f, std.bu* _Newvec, uint _Newsize, uint _Newcapacity) {
+	internal static unsafe void _Change_array(std.vector_vector_vector_char* f, std.vector_vector_char* _Newvec, uint _Newsize, uint _Newcapacity) {
 		uint first = (uint)((int*)f)[0];
 		if (first != 0u) {
 			byte* last = (byte*)((int*)f)[1];
 			for (byte* item = (byte*)first; item != last; item += 12) {
-				nk((std.bu*)item);
+				_Tidy((std.vector_vector_char*)item);
 			}
 			first = (uint)((int*)f)[0];
-			po((void*)first, (uint)((((int*)f)[2] - (int)first) / 12 * 12));
+			_Deallocate((void*)first, (uint)((((int*)f)[2] - (int)first) / 12 * 12));
 		}
 		((int*)f)[0] = (int)_Newvec;
 		((int*)f)[1] = (int)((byte*)_Newvec + _Newsize * 12u);
 		((int*)f)[2] = (int)((byte*)_Newvec + _Newcapacity * 12u);
 	}
 
-	internal static unsafe uint qu(std.bt* f, uint _Newsize) {
+	internal static unsafe uint _Calculate_growth(std.vector_vector_vector_char* f, uint _Newsize) {
 		uint capacity = (uint)((((int*)f)[2] - ((int*)f)[0]) / 12);
 		uint half = capacity >> 1;
 		if (capacity > 357913941u - half) {
@@ -1235,23 +1238,23 @@ internal partial class Module1 {
 		return grown >= _Newsize ? grown : _Newsize;
 	}
 
-	internal static unsafe std.bu* qv(std.cq* p0, uint _Count) {
+	internal static unsafe std.vector_vector_char* allocate(std.allocator_vector_vector_char* p0, uint _Count) {
 		uint bytes = _Count * 12u;
 		if (357913941u < _Count) {
 			bytes = uint.MaxValue;
 		}
 		void* ptr;
 		if (bytes >= 4096u) {
-			ptr = rl(bytes);
+			ptr = _Allocate_manually_vector_aligned(bytes);
 		} else if (bytes != 0u) {
 			ptr = @new(bytes);
 		} else {
 			ptr = null;
 		}
-		return (std.bu*)ptr;
+		return (std.vector_vector_char*)ptr;
 	}
 
-	internal static unsafe std.bu* wd(std.bu* f, std.bu* A_0) {
+	internal static unsafe std.vector_vector_char* MoveConstruct(std.vector_vector_char* f, std.vector_vector_char* A_0) {
 		((int*)f)[0] = ((int*)A_0)[0];
 		((int*)f)[1] = ((int*)A_0)[1];
 		((int*)f)[2] = ((int*)A_0)[2];
@@ -1261,9 +1264,9 @@ internal partial class Module1 {
 		return f;
 	}
 
-	internal static unsafe void qx(std.bj* __unnamed000, sbyte* A_0, sbyte* A_1) { }
+	internal static unsafe void qx(std.vector_char* __unnamed000, sbyte* A_0, sbyte* A_1) { }
 
-	internal static unsafe std.bj* we(std.bj* f, std.bj* A_0) {
+	internal static unsafe std.vector_char* MoveConstruct(std.vector_char* f, std.vector_char* A_0) {
 		((int*)f)[0] = ((int*)A_0)[0];
 		((int*)f)[1] = ((int*)A_0)[1];
 		((int*)f)[2] = ((int*)A_0)[2];
@@ -1273,16 +1276,16 @@ internal partial class Module1 {
 		return f;
 	}
 
-	internal static unsafe uint rc(std.bi* f) => 2147483646u;
+	internal static unsafe uint max_size(std.basic_string_wchar_t* f) => 2147483646u;
 
-	internal static unsafe char* rf(std.cr* p0, uint _Count) {
+	internal static unsafe char* allocate(std.allocator_wchar_t* p0, uint _Count) {
 		uint bytes = _Count << 1;
 		if (2147483647u < _Count) {
 			bytes = uint.MaxValue;
 		}
 		void* ptr;
 		if (bytes >= 4096u) {
-			ptr = rl(bytes);
+			ptr = _Allocate_manually_vector_aligned(bytes);
 		} else if (bytes != 0u) {
 			ptr = @new(bytes);
 		} else {
@@ -1293,11 +1296,11 @@ internal partial class Module1 {
 
 	/// <summary>
 	/// Sets up an empty vector with room for _Newcapacity bytes. Zero capacity allocates nothing
-	/// and returns false, leaving all pointers null. Anything above 2147483647 goes to nr before
+	/// and returns false, leaving all pointers null. Anything above 2147483647 goes to _Xlength_vector_char before
 	/// any allocation.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool rg(std.bj* f, uint _Newcapacity) {
+	internal static unsafe bool _Buy(std.vector_char* f, uint _Newcapacity) {
 		((int*)f)[0] = 0;
 		((int*)f)[1] = 0;
 		((int*)f)[2] = 0;
@@ -1305,11 +1308,11 @@ internal partial class Module1 {
 			return false;
 		}
 		if (_Newcapacity > 2147483647u) {
-			nr();
+			_Xlength_vector_char();
 		}
 		void* ptr;
 		if (_Newcapacity >= 4096u) {
-			ptr = rl(_Newcapacity);
+			ptr = _Allocate_manually_vector_aligned(_Newcapacity);
 		} else {
 			ptr = @new(_Newcapacity);
 		}
@@ -1323,23 +1326,23 @@ internal partial class Module1 {
 	/// Builds an 8-byte element: a 16-bit value at offset 0 and a 32-bit value at offset 4, each
 	/// with its byte order reversed after copying.
 	/// </summary>
-	internal static unsafe std.br* rj(std.br* f, short* _Val1, uint* _Val2) {
+	internal static unsafe std.pair* Construct(std.pair* f, short* _Val1, uint* _Val2) {
 		*(short*)f = *_Val1;
 		byte low = *(byte*)f;
 		*(byte*)f = *((byte*)f + 1);
 		*((byte*)f + 1) = low;
 		psd.bv* ptr = (psd.bv*)((byte*)f + 4);
 		*(int*)ptr = *(int*)_Val2;
-		jp((uint*)ptr);
+		SwapByteOrder((uint*)ptr);
 		return f;
 	}
 
 	/// <summary>
 	/// Allocates at least _Bytes bytes at a 32-byte aligned address. For example, with _Bytes of
 	/// 8192, 8227 bytes are requested. If new returns 0x1000, the result is (0x1000 + 35) &amp; ~31
-	/// = 0x1020, and 0x1000 is stored at 0x101C for po to find.
+	/// = 0x1020, and 0x1000 is stored at 0x101C for _Deallocate to find.
 	/// </summary>
-	internal static unsafe void* rl(uint _Bytes) {
+	internal static unsafe void* _Allocate_manually_vector_aligned(uint _Bytes) {
 		uint total = _Bytes + 35u;
 		// If adding 35 wraps past uint.MaxValue, the request becomes uint.MaxValue so the
 		// allocation fails rather than returning a block that is too small.
@@ -1355,7 +1358,7 @@ internal partial class Module1 {
 		return ptr;
 	}
 
-	internal static unsafe sbyte* rx(std.bj* __unnamed000, sbyte* _First, sbyte* _Last, sbyte* _Dest) {
+	internal static unsafe sbyte* _Ucopy(std.vector_char* __unnamed000, sbyte* _First, sbyte* _Last, sbyte* _Dest) {
 		uint count = (uint)(_Last - _First);
 		memmove(_Dest, _First, count);
 		return _Dest + count;
@@ -1374,10 +1377,10 @@ internal partial class Module1 {
 	}
 
 	/// <summary>
-	/// Copies the 22 leading bytes, then copies the byte vector at offset 22 through qy rather than
+	/// Copies the 22 leading bytes, then copies the byte vector at offset 22 through its copy constructor rather than
 	/// moving it.
 	/// </summary>
-	internal static unsafe psd.Layer.LayerMask* jt(psd.Layer.LayerMask* f, psd.Layer.LayerMask* A_0) {
+	internal static unsafe psd.Layer.LayerMask* Construct(psd.Layer.LayerMask* f, psd.Layer.LayerMask* A_0) {
 		((int*)f)[0] = ((int*)A_0)[0];
 		((int*)f)[1] = ((int*)A_0)[1];
 		((int*)f)[2] = ((int*)A_0)[2];
@@ -1385,15 +1388,15 @@ internal partial class Module1 {
 		((int*)f)[4] = ((int*)A_0)[4];
 		*((byte*)f + 20) = *((byte*)A_0 + 20);
 		*((byte*)f + 21) = *((byte*)A_0 + 21);
-		qy((std.bj*)((byte*)f + 22), (std.bj*)((byte*)A_0 + 22));
+		Construct((std.vector_char*)((byte*)f + 22), (std.vector_char*)((byte*)A_0 + 22));
 		return f;
 	}
 
 	/// <summary>
-	/// Same as rg for 24-byte elements, with a limit of 178956970 (uint.MaxValue / 24).
+	/// Same as _Buy of the byte vector for 24-byte elements, with a limit of 178956970 (uint.MaxValue / 24).
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool sc(std.bp* f, uint _Newcapacity) {
+	internal static unsafe bool _Buy(std.vector_ExtraData* f, uint _Newcapacity) {
 		((int*)f)[0] = 0;
 		((int*)f)[1] = 0;
 		((int*)f)[2] = 0;
@@ -1401,9 +1404,9 @@ internal partial class Module1 {
 			return false;
 		}
 		if (_Newcapacity > 178956970u) {
-			mu();
+			_Xlength_vector_ExtraData();
 		}
-		psd.ExtraData* ptr = my((std.ck*)f, _Newcapacity);
+		psd.ExtraData* ptr = allocate((std.allocator_ExtraData*)f, _Newcapacity);
 		((int*)f)[0] = (int)ptr;
 		((int*)f)[1] = (int)ptr;
 		((int*)f)[2] = (int)((byte*)ptr + _Newcapacity * 24u);
@@ -1411,7 +1414,7 @@ internal partial class Module1 {
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool sd(std.bq* f, uint _Newcapacity) {
+	internal static unsafe bool _Buy(std.vector_ImageData* f, uint _Newcapacity) {
 		((int*)f)[0] = 0;
 		((int*)f)[1] = 0;
 		((int*)f)[2] = 0;
@@ -1419,9 +1422,9 @@ internal partial class Module1 {
 			return false;
 		}
 		if (_Newcapacity > 195225786u) {
-			na();
+			_Xlength_vector_ImageData();
 		}
-		psd.ImageData* ptr = ne((std.cl*)f, _Newcapacity);
+		psd.ImageData* ptr = allocate((std.allocator_ImageData*)f, _Newcapacity);
 		((int*)f)[0] = (int)ptr;
 		((int*)f)[1] = (int)ptr;
 		((int*)f)[2] = (int)((byte*)ptr + _Newcapacity * 22u);
@@ -1429,7 +1432,7 @@ internal partial class Module1 {
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool se(std.bh* f, uint _Newcapacity) {
+	internal static unsafe bool _Buy(std.vector_pair* f, uint _Newcapacity) {
 		((int*)f)[0] = 0;
 		((int*)f)[1] = 0;
 		((int*)f)[2] = 0;
@@ -1437,9 +1440,9 @@ internal partial class Module1 {
 			return false;
 		}
 		if (_Newcapacity > 536870911u) {
-			lj();
+			_Xlength_vector_pair();
 		}
-		std.br* ptr = lm((std.bs*)f, _Newcapacity);
+		std.pair* ptr = allocate((std.allocator_pair*)f, _Newcapacity);
 		((int*)f)[0] = (int)ptr;
 		((int*)f)[1] = (int)ptr;
 		((int*)f)[2] = (int)((byte*)ptr + _Newcapacity * 8u);
@@ -1447,7 +1450,7 @@ internal partial class Module1 {
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool sf(std.bu* f, uint _Newcapacity) {
+	internal static unsafe bool _Buy(std.vector_vector_char* f, uint _Newcapacity) {
 		((int*)f)[0] = 0;
 		((int*)f)[1] = 0;
 		((int*)f)[2] = 0;
@@ -1455,35 +1458,35 @@ internal partial class Module1 {
 			return false;
 		}
 		if (_Newcapacity > 357913941u) {
-			nj();
+			_Xlength_vector_vector_char();
 		}
-		std.bj* ptr = nn((std.co*)f, _Newcapacity);
+		std.vector_char* ptr = allocate((std.allocator_vector_char*)f, _Newcapacity);
 		((int*)f)[0] = (int)ptr;
 		((int*)f)[1] = (int)ptr;
 		((int*)f)[2] = (int)((byte*)ptr + _Newcapacity * 12u);
 		return true;
 	}
 
-	internal static unsafe void sl(psd.IStream* f) => vr((std.bx*)f);
+	internal static unsafe void Destruct(psd.IStream* f) => vr((std.basic_istream_char*)f);
 
 	/// <summary>
 	/// The stream's GCHandle is stored at offset 24 of the object. Seek, Position and Read all go
 	/// through that same handle.
 	/// </summary>
-	internal static unsafe void sn(CMyStream* f, long _Pos, int origin) => su((di*)((byte*)f + 24)).Seek(_Pos, (SeekOrigin)origin);
+	internal static unsafe void Seek(CMyStream* f, long _Pos, int origin) => GetTarget((gcroot_Stream*)((byte*)f + 24)).Seek(_Pos, (SeekOrigin)origin);
 
-	internal static unsafe long so(CMyStream* f) => su((di*)((byte*)f + 24)).Position;
+	internal static unsafe long Tell(CMyStream* f) => GetTarget((gcroot_Stream*)((byte*)f + 24)).Position;
 
 	/// <summary>
 	/// Reads count bytes from the managed stream through a temporary array and copies them into
 	/// buf. Read is called until count bytes are in or the stream ends. buf must have room for
 	/// count bytes.
 	/// </summary>
-	internal static unsafe void sp(CMyStream* f, sbyte* buf, int count) {
+	internal static unsafe void Read(CMyStream* f, sbyte* buf, int count) {
 		byte[] array = new byte[count];
 		int read = 0;
 		int got;
-		while (read < count && (got = su((di*)((byte*)f + 24)).Read(array, read, count - read)) > 0) {
+		while (read < count && (got = GetTarget((gcroot_Stream*)((byte*)f + 24)).Read(array, read, count - read)) > 0) {
 			read += got;
 		}
 		int num = 0;
@@ -1496,17 +1499,17 @@ internal partial class Module1 {
 		}
 	}
 
-	internal static unsafe void ss(CMyStream* f) {
+	internal static unsafe void __vbaseDtor(CMyStream* f) {
 		CMyStream* p = (CMyStream*)((byte*)f + 40);
-		sr(p);
-		vc((std.ca*)p);
+		Destruct(p);
+		vc((std.basic_ios_char*)p);
 	}
 
 	/// <summary>
-	/// The int at f is a GCHandle value, so it is only valid until sv frees it.
+	/// The int at f is a GCHandle value, so it is only valid until Destruct frees it.
 	/// </summary>
 	[SecuritySafeCritical]
-	internal static unsafe Stream su(di* f) {
+	internal static unsafe Stream GetTarget(gcroot_Stream* f) {
 		IntPtr target = new IntPtr(*(int*)f);
 		GCHandle gCHandle = (GCHandle)target;
 		return (Stream)gCHandle.Target;
@@ -1517,33 +1520,33 @@ internal partial class Module1 {
 	/// </summary>
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe void sv(di* f) {
+	internal static unsafe void Destruct(gcroot_Stream* f) {
 		IntPtr target = new IntPtr(*(int*)f);
 		GCHandle gCHandle = (GCHandle)target;
 		gCHandle.Free();
 		*(int*)f = 0;
 	}
 
-	internal static void sz(Exception innerException, Exception nestedException) {
+	internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException) {
 		throw new ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
 	}
 
-	internal static void ta(string errorMessage) {
+	internal static void ThrowModuleLoadException(string errorMessage) {
 		throw new ModuleLoadException(errorMessage);
 	}
 
-	internal static void ta(string errorMessage, Exception innerException) {
+	internal static void ThrowModuleLoadException(string errorMessage, Exception innerException) {
 		throw new ModuleLoadException(errorMessage, innerException);
 	}
 
-	internal static void tb(EventHandler handler) => ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+	internal static void RegisterModuleUninitializer(EventHandler handler) => ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
 
 	/// <summary>
 	/// Builds a Guid from the native layout: a 4-byte field, two 2-byte fields, then 8 single
 	/// bytes.
 	/// </summary>
 	[SecuritySafeCritical]
-	internal static unsafe Guid tc(_GUID* guid) => new Guid((uint)(*(int*)guid), *(ushort*)((byte*)guid + 4), *(ushort*)((byte*)guid + 6), *((byte*)guid + 8), *((byte*)guid + 9), *((byte*)guid + 10), *((byte*)guid + 11), *((byte*)guid + 12), *((byte*)guid + 13), *((byte*)guid + 14), *((byte*)guid + 15));
+	internal static unsafe Guid FromGUID(_GUID* guid) => new Guid((uint)(*(int*)guid), *(ushort*)((byte*)guid + 4), *(ushort*)((byte*)guid + 6), *((byte*)guid + 8), *((byte*)guid + 9), *((byte*)guid + 10), *((byte*)guid + 11), *((byte*)guid + 12), *((byte*)guid + 13), *((byte*)guid + 14), *((byte*)guid + 15));
 
 	/// <summary>
 	/// Managed code may run only after the native entry point has passed reason 1.
@@ -1554,28 +1557,28 @@ internal partial class Module1 {
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe int tf(void* __unnamed000) {
+	internal static unsafe int DefaultDomain_DoNothing(void* __unnamed000) {
 		GC.KeepAlive(int.MaxValue);
 		return 0;
 	}
 
 	[SecuritySafeCritical]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool ti() => tg() && !im || th() && !iv && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_native_startup_not_started;
+	internal static bool DefaultDomain_NeedsInitialization() => DefaultDomain_HasPerProcess() && !DefaultDomain_InitializedPerProcess || DefaultDomain_HasNative() && !DefaultDomain_InitializedNative && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_native_startup_not_started;
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool tj() => ik;
+	internal static bool DefaultDomain_NeedsUninitialization() => DefaultDomain_Entered;
 
-	internal static void tl() {
-		ip = 0;
+	internal static void Init_CurrentDomain_Initialized() {
+		CurrentDomain_Initialized = 0;
 	}
 
-	internal static void tm() {
-		ii = 0;
+	internal static void Init_CurrentDomain_Uninitialized() {
+		CurrentDomain_Uninitialized = 0;
 	}
 
-	internal static void tn() {
-		it = false;
+	internal static void Init_CurrentDomain_IsDefaultDomain() {
+		CurrentDomain_IsDefaultDomain = false;
 	}
 
 	internal static void to() {
@@ -1595,46 +1598,46 @@ internal partial class Module1 {
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe void tt(LanguageSupport* f) {
-		ui((ds*)f, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		tk();
+	internal static unsafe void InitializeDefaultAppDomain(LanguageSupport* f) {
+		SetTarget((gcroot_String*)f, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		DefaultDomain_Initialize();
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe void tx(LanguageSupport* f) {
-		ui((ds*)f, "The C++ module failed to load during registration for the unload events.\n");
-		tb(uc);
+	internal static unsafe void InitializeUninitializer(LanguageSupport* f) {
+		SetTarget((gcroot_String*)f, "The C++ module failed to load during registration for the unload events.\n");
+		RegisterModuleUninitializer(DomainUnload);
 	}
 
 	[SecurityCritical]
-	internal static void tz() {
+	internal static void UninitializeAppDomain() {
 		_app_exit_callback();
 	}
 
 	[SecurityCritical]
-	internal static unsafe int ua(void* __unnamed000) {
+	internal static unsafe int _UninitializeDefaultDomain(void* __unnamed000) {
 		_exit_callback();
-		im = false;
-		if (ir) {
+		DefaultDomain_InitializedPerProcess = false;
+		if (DefaultDomain_InitializedNativeFromCCTOR) {
 			_cexit();
 			__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_native_startup_not_started;
-			ir = false;
+			DefaultDomain_InitializedNativeFromCCTOR = false;
 		}
-		iv = false;
+		DefaultDomain_InitializedNative = false;
 		return 0;
 	}
 
 	[SecurityCritical]
 	[PrePrepareMethod]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-	internal static void uc(object sender, EventArgs e) {
-		if (ip != 0) {
-			if (Interlocked.Exchange(ref ii, 1) == 0) {
-				bool last = Interlocked.Decrement(ref io) == 0;
-				tz();
+	internal static void DomainUnload(object sender, EventArgs e) {
+		if (CurrentDomain_Initialized != 0) {
+			if (Interlocked.Exchange(ref CurrentDomain_Uninitialized, 1) == 0) {
+				bool last = Interlocked.Decrement(ref AllDomains_Count) == 0;
+				UninitializeAppDomain();
 				if (last) {
-					ub();
+					UninitializeDefaultDomain();
 				}
 			}
 		}
@@ -1642,65 +1645,65 @@ internal partial class Module1 {
 
 	/// <summary>
 	/// Undoes the registration after a load failure. If the cleanup itself throws, both exceptions
-	/// are reported together through sz.
+	/// are reported together through ThrowNestedModuleLoadException.
 	/// </summary>
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-	internal static unsafe void ud(LanguageSupport* f, Exception innerException) {
+	internal static unsafe void Cleanup(LanguageSupport* f, Exception innerException) {
 		try {
-			bool last = Interlocked.Decrement(ref io) == 0;
-			tz();
+			bool last = Interlocked.Decrement(ref AllDomains_Count) == 0;
+			UninitializeAppDomain();
 			if (last) {
-				ub();
+				UninitializeDefaultDomain();
 			}
 		} catch (Exception nestedException) {
-			sz(innerException, nestedException);
+			ThrowNestedModuleLoadException(innerException, nestedException);
 		}
 	}
 
 	[SecurityCritical]
-	internal static unsafe LanguageSupport* ue(LanguageSupport* __unnamed000) {
-		uk((ds*)__unnamed000);
+	internal static unsafe LanguageSupport* Construct(LanguageSupport* __unnamed000) {
+		Construct((gcroot_String*)__unnamed000);
 		return __unnamed000;
 	}
 
 	[SecurityCritical]
-	internal static unsafe void uf(LanguageSupport* __unnamed000) => uj((ds*)__unnamed000);
+	internal static unsafe void Destruct(LanguageSupport* __unnamed000) => Destruct((gcroot_String*)__unnamed000);
 
 	/// <summary>
 	/// The increment sits in a finally block of a constrained region, so a thread abort cannot
-	/// interrupt it. registered then tells truthfully whether io was raised, and ud undoes it only
-	/// in that case.
+	/// interrupt it. registered then tells truthfully whether AllDomains_Count was raised, and
+	/// Cleanup undoes it only in that case.
 	/// </summary>
 	[DebuggerStepThrough]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[SecurityCritical]
-	internal static unsafe void ug(LanguageSupport* f) {
+	internal static unsafe void Initialize(LanguageSupport* f) {
 		bool registered = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try {
-			ui((ds*)f, "The C++ module failed to load.\n");
+			SetTarget((gcroot_String*)f, "The C++ module failed to load.\n");
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try {
 			}
 			finally {
-				Interlocked.Increment(ref io);
+				Interlocked.Increment(ref AllDomains_Count);
 				registered = true;
 			}
-			ty(f);
+			_Initialize(f);
 		} catch (Exception innerException) {
 			if (registered) {
-				ud(f, innerException);
+				Cleanup(f, innerException);
 			}
-			// The message set by the most recent ui call becomes the text of the load exception,
+			// The message set by the most recent SetTarget call becomes the text of the load exception,
 			// so each stage sets its message before running.
-			ta(uh((ds*)f), innerException);
+			ThrowModuleLoadException(GetTarget((gcroot_String*)f), innerException);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe string uh(ds* f) {
+	internal static unsafe string GetTarget(gcroot_String* f) {
 		IntPtr target = new IntPtr(*(int*)f);
 		GCHandle gCHandle = (GCHandle)target;
 		return (string)gCHandle.Target;
@@ -1708,7 +1711,7 @@ internal partial class Module1 {
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe ds* ui(ds* f, string t) {
+	internal static unsafe gcroot_String* SetTarget(gcroot_String* f, string t) {
 		IntPtr target = new IntPtr(*(int*)f);
 		GCHandle gCHandle = (GCHandle)target;
 		gCHandle.Target = t;
@@ -1717,7 +1720,7 @@ internal partial class Module1 {
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe void uj(ds* f) {
+	internal static unsafe void Destruct(gcroot_String* f) {
 		IntPtr target = new IntPtr(*(int*)f);
 		GCHandle gCHandle = (GCHandle)target;
 		gCHandle.Free();
@@ -1726,9 +1729,9 @@ internal partial class Module1 {
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal static unsafe ds* uk(ds* f) {
-		// Allocates an empty handle whose target is later set by ui and read by uh. uj must free
-		// it.
+	internal static unsafe gcroot_String* Construct(gcroot_String* f) {
+		// Allocates an empty handle whose target is later set by SetTarget and read by GetTarget.
+		// Destruct must free it.
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		*(int*)f = (int)intPtr.ToPointer();
 		return f;
@@ -1736,9 +1739,9 @@ internal partial class Module1 {
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe ValueType um() {
-		if (jh != null) {
-			IntPtr target = new IntPtr(jh);
+	internal static unsafe ValueType AtExitLock_handle() {
+		if (AtExitLock_lock != null) {
+			IntPtr target = new IntPtr(AtExitLock_lock);
 			return (ValueType)GCHandle.FromIntPtr(target);
 		}
 		return null;
@@ -1746,54 +1749,55 @@ internal partial class Module1 {
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe void un(object value) {
-		jh = null;
-		uo(value);
+	internal static unsafe void AtExitLock_lock_Construct(object value) {
+		AtExitLock_lock = null;
+		AtExitLock_lock_Set(value);
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool ur() {
-		bool result = up() != null;
+	internal static bool AtExitLock_IsInitialized() {
+		bool result = AtExitLock_lock_Get() != null;
 		return result;
 	}
 
 	/// <summary>
-	/// Reference count for the shared object. The first caller creates it and resets ji. ut
-	/// releases it when the count returns to zero, so calls to us and ut must be paired.
+	/// Reference count for the shared object. The first caller creates it and resets
+	/// AtExitLock_ref_count. AtExitLock_RemoveRef releases it when the count returns to zero, so
+	/// calls to AtExitLock_AddRef and AtExitLock_RemoveRef must be paired.
 	/// </summary>
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static void us() {
-		if (!ur()) {
-			un(new object());
-			ji = 0;
+	internal static void AtExitLock_AddRef() {
+		if (!AtExitLock_IsInitialized()) {
+			AtExitLock_lock_Construct(new object());
+			AtExitLock_ref_count = 0;
 		}
-		ji++;
+		AtExitLock_ref_count++;
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static void ut() {
-		ji--;
-		if (ji == 0) {
-			uq();
+	internal static void AtExitLock_RemoveRef() {
+		AtExitLock_ref_count--;
+		if (AtExitLock_ref_count == 0) {
+			AtExitLock_lock_Destruct();
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool uu() {
-		us();
-		return ur();
+	internal static bool __alloc_global_lock() {
+		AtExitLock_AddRef();
+		return AtExitLock_IsInitialized();
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static void uv() {
-		ut();
+	internal static void __dealloc_global_lock() {
+		AtExitLock_RemoveRef();
 	}
 
 	/// <summary>
@@ -1804,11 +1808,11 @@ internal partial class Module1 {
 	[SecurityCritical]
 	internal static unsafe int _initatexit_m() {
 		int result = 0;
-		if (uu()) {
+		if (__alloc_global_lock()) {
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			jf = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
-			jj = jf;
-			jg = 32u;
+			__onexitbegin_m = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32u;
 			result = 1;
 		}
 		return result;
@@ -1817,7 +1821,7 @@ internal partial class Module1 {
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	internal static unsafe int _initatexit_app_domain() {
-		if (uu()) {
+		if (__alloc_global_lock()) {
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
 			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
 			__onexitend_app_domain = __onexitbegin_app_domain;
@@ -1827,15 +1831,15 @@ internal partial class Module1 {
 	}
 
 	[DebuggerStepThrough]
-	internal static ModuleHandle uw() => typeof(ThisModule).Module.ModuleHandle;
+	internal static ModuleHandle ThisModule_Handle() => typeof(ThisModule).Module.ModuleHandle;
 
 	/// <summary>
 	/// Resolves a metadata token in this module to a callable function pointer.
 	/// </summary>
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe delegate*<void*> ux(delegate*<void*> methodToken) {
-		RuntimeMethodHandle handle = uw().ResolveMethodHandle((int)methodToken);
+	internal static unsafe delegate*<void*> ThisModule_ResolveMethod(delegate*<void*> methodToken) {
+		RuntimeMethodHandle handle = ThisModule_Handle().ResolveMethodHandle((int)methodToken);
 		IntPtr functionPointer = handle.GetFunctionPointer();
 		return (delegate*<void*>)functionPointer.ToPointer();
 	}

@@ -57,7 +57,7 @@ namespace psd {
 	[StructLayout(LayoutKind.Sequential, Size = 2)]
 	internal struct bm { }
 
-	/// <summary>A big-endian 32-bit value, as jp reverses it.</summary>
+	/// <summary>A big-endian 32-bit value, as SwapByteOrder reverses it.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	internal struct bv { }
 }

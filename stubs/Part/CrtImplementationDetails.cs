@@ -5,7 +5,7 @@ using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 
-namespace b {
+namespace CrtImplementationDetails {
 	internal enum Progress {
 		Clear
 	}

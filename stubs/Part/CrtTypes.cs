@@ -4,13 +4,13 @@ using System.Runtime.InteropServices;
 
 /// <summary>gcroot&lt;Stream^&gt;: a GCHandle kept in 32 bits.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct di { }
+internal struct gcroot_Stream { }
 
 /// <summary>gcroot&lt;String^&gt;: a GCHandle kept in 32 bits.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct ds { }
+internal struct gcroot_String { }
 
-/// <summary>A 4-byte field, two 2-byte fields and 8 bytes, as tc reads it.</summary>
+/// <summary>A 4-byte field, two 2-byte fields and 8 bytes, as FromGUID reads it.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct _GUID { }
 

@@ -8,38 +8,38 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Text;
-using b;
+using CrtImplementationDetails;
 
 internal partial class Module1 {
 	/// <summary>Count of the domains that loaded the module.</summary>
 	[FixedAddressValueType]
-	internal static int io;
+	internal static int AllDomains_Count;
 
 	/// <summary>The per-process initializers have run.</summary>
 	[FixedAddressValueType]
-	internal static bool im;
+	internal static bool DefaultDomain_InitializedPerProcess;
 
 	/// <summary>The default domain was entered and needs uninitialization; the native start-up sets it.</summary>
 	[FixedAddressValueType]
-	internal static bool ik;
+	internal static bool DefaultDomain_Entered;
 
 	/// <summary>The native part was initialized from the managed start-up, so _cexit undoes it.</summary>
 	[FixedAddressValueType]
-	internal static bool ir;
+	internal static bool DefaultDomain_InitializedNativeFromCCTOR;
 
 	/// <summary>The native initializers have run.</summary>
 	[FixedAddressValueType]
-	internal static bool iv;
+	internal static bool DefaultDomain_InitializedNative;
 
 	/// <summary>Start and end of the module's at-exit list, both encoded, and its size.</summary>
 	[FixedAddressValueType]
-	internal static unsafe delegate*<void>* jf;
+	internal static unsafe delegate*<void>* __onexitbegin_m;
 
 	[FixedAddressValueType]
-	internal static unsafe delegate*<void>* jj;
+	internal static unsafe delegate*<void>* __onexitend_m;
 
 	[FixedAddressValueType]
-	internal static uint jg;
+	internal static uint __exit_list_size;
 
 	/// <summary>The reason of the last native DllMain call; none yet.</summary>
 	[FixedAddressValueType]
@@ -50,64 +50,64 @@ internal partial class Module1 {
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bg* ri(std.bg* _Ostr, sbyte* _Data, uint _Size);
+	internal static extern unsafe std.basic_ostream_char* ri(std.basic_ostream_char* _Ostr, sbyte* _Data, uint _Size);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern bool tg();
+	internal static extern bool DefaultDomain_HasPerProcess();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern bool th();
+	internal static extern bool DefaultDomain_HasNative();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void tk();
+	internal static extern void DefaultDomain_Initialize();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void ty(LanguageSupport* f);
+	internal static extern unsafe void _Initialize(LanguageSupport* f);
 
 	/// <summary>
 	/// Assigns _Count characters to the string: in place when they fit its capacity, otherwise into
-	/// new storage of capacity + 1 bytes, allocated and freed the way of and po expect.
+	/// new storage of capacity + 1 bytes, allocated and freed the way _Tidy_deallocate and _Deallocate expect.
 	/// </summary>
-	internal static unsafe std.bf* ok(std.bf* f, sbyte* _Ptr, uint _Count) {
+	internal static unsafe std.basic_string_char* assign(std.basic_string_char* f, sbyte* _Ptr, uint _Count) {
 		uint capacity = (uint)((int*)f)[5];
 		if (_Count <= capacity) {
 			memmove(16u <= capacity ? (sbyte*)((int*)f)[0] : (sbyte*)f, _Ptr, _Count);
-			oh(f, _Count);
+			_Eos(f, _Count);
 			return f;
 		}
-		if (_Count > oi(f)) {
+		if (_Count > max_size(f)) {
 			LengthError("string too long");
 		}
 		uint newCapacity = _Count | 15u;
 		uint grown = capacity + (capacity >> 1);
-		if (newCapacity < grown && grown <= oi(f)) {
+		if (newCapacity < grown && grown <= max_size(f)) {
 			newCapacity = grown;
 		}
-		sbyte* ptr = (sbyte*)(newCapacity + 1u >= 4096u ? rl(newCapacity + 1u) : @new(newCapacity + 1u));
+		sbyte* ptr = (sbyte*)(newCapacity + 1u >= 4096u ? _Allocate_manually_vector_aligned(newCapacity + 1u) : @new(newCapacity + 1u));
 		memmove(ptr, _Ptr, _Count);
 		if (16u <= capacity) {
-			po((void*)((int*)f)[0], capacity + 1u);
+			_Deallocate((void*)((int*)f)[0], capacity + 1u);
 		}
 		((int*)f)[0] = (int)ptr;
 		((int*)f)[5] = (int)newCapacity;
-		oh(f, _Count);
+		_Eos(f, _Count);
 		return f;
 	}
 
 	/// <summary>
 	/// Copy constructor of a byte vector: storage for exactly the source's bytes, then a copy.
 	/// </summary>
-	internal static unsafe std.bj* qy(std.bj* f, std.bj* _Right) {
+	internal static unsafe std.vector_char* Construct(std.vector_char* f, std.vector_char* _Right) {
 		sbyte* first = (sbyte*)((int*)_Right)[0];
 		uint size = (uint)(((int*)_Right)[1] - (int)first);
-		if (rg(f, size)) {
-			((int*)f)[1] = (int)rx(f, first, first + size, (sbyte*)((int*)f)[0]);
+		if (_Buy(f, size)) {
+			((int*)f)[1] = (int)_Ucopy(f, first, first + size, (sbyte*)((int*)f)[0]);
 		}
 		return f;
 	}
@@ -115,15 +115,15 @@ internal partial class Module1 {
 	/// <summary>
 	/// The vector length errors: each reports through vo, which throws length_error.
 	/// </summary>
-	internal static void lj() => LengthError("vector too long");
+	internal static void _Xlength_vector_pair() => LengthError("vector too long");
 
-	internal static void mu() => LengthError("vector too long");
+	internal static void _Xlength_vector_ExtraData() => LengthError("vector too long");
 
-	internal static void na() => LengthError("vector too long");
+	internal static void _Xlength_vector_ImageData() => LengthError("vector too long");
 
-	internal static void nj() => LengthError("vector too long");
+	internal static void _Xlength_vector_vector_char() => LengthError("vector too long");
 
-	internal static void nr() => LengthError("vector too long");
+	internal static void _Xlength_vector_char() => LengthError("vector too long");
 
 	private static unsafe void LengthError(string message) {
 		fixed (byte* text = Encoding.ASCII.GetBytes(message + "\0")) {
@@ -136,26 +136,26 @@ internal partial class Module1 {
 	/// was entered.
 	/// </summary>
 	[SecurityCritical]
-	internal static unsafe void ub() {
-		if (tj()) {
-			ua(null);
+	internal static unsafe void UninitializeDefaultDomain() {
+		if (DefaultDomain_NeedsUninitialization()) {
+			_UninitializeDefaultDomain(null);
 		}
 	}
 
 	/// <summary>
-	/// The at-exit lock: the target of the GCHandle kept in jh, or null.
+	/// The at-exit lock: the target of the GCHandle kept in AtExitLock_lock, or null.
 	/// </summary>
 	[SecurityCritical]
-	internal static object up() {
-		ValueType handle = um();
+	internal static object AtExitLock_lock_Get() {
+		ValueType handle = AtExitLock_handle();
 		return handle != null ? ((GCHandle)handle).Target : null;
 	}
 
 	[SecurityCritical]
-	internal static unsafe void uo(object value) {
-		ValueType handle = um();
+	internal static unsafe void AtExitLock_lock_Set(object value) {
+		ValueType handle = AtExitLock_handle();
 		if (handle == null) {
-			jh = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+			AtExitLock_lock = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
 		} else {
 			GCHandle gCHandle = (GCHandle)handle;
 			gCHandle.Target = value;
@@ -163,11 +163,11 @@ internal partial class Module1 {
 	}
 
 	[SecurityCritical]
-	internal static unsafe void uq() {
-		ValueType handle = um();
+	internal static unsafe void AtExitLock_lock_Destruct() {
+		ValueType handle = AtExitLock_handle();
 		if (handle != null) {
 			((GCHandle)handle).Free();
-			jh = null;
+			AtExitLock_lock = null;
 		}
 	}
 
@@ -187,8 +187,8 @@ internal partial class Module1 {
 	/// </summary>
 	[SecurityCritical]
 	internal static unsafe void _exit_callback() {
-		if (jg != 0u) {
-			RunExitList(ref jf, ref jj);
+		if (__exit_list_size != 0u) {
+			RunExitList(ref __onexitbegin_m, ref __onexitend_m);
 		}
 	}
 
@@ -211,6 +211,6 @@ internal partial class Module1 {
 			Marshal.FreeHGlobal(new IntPtr(begin));
 		}
 		encodedBegin = encodedEnd = null;
-		uv();
+		__dealloc_global_lock();
 	}
 }

@@ -7,69 +7,69 @@ using System.Runtime.InteropServices;
 namespace std {
 	/// <summary>basic_string&lt;char&gt;.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
-	internal struct bf { }
+	internal struct basic_string_char { }
 
 	/// <summary>basic_ostream&lt;char&gt;, only handed on.</summary>
-	internal struct bg { }
+	internal struct basic_ostream_char { }
 
-	/// <summary>vector of 8-byte br elements.</summary>
+	/// <summary>vector of 8-byte pair elements.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bh { }
+	internal struct vector_pair { }
 
 	/// <summary>basic_string&lt;wchar_t&gt;: an 8-character inline buffer.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
-	internal struct bi { }
+	internal struct basic_string_wchar_t { }
 
 	/// <summary>vector of bytes.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bj { }
+	internal struct vector_char { }
 
 	/// <summary>vector of 2-byte psd.bm elements.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bl { }
+	internal struct vector_bm { }
 
 	/// <summary>vector of psd.ImageResourceBlock.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bn { }
+	internal struct vector_ImageResourceBlock { }
 
 	/// <summary>vector of psd.Layer.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bo { }
+	internal struct vector_Layer { }
 
 	/// <summary>vector of psd.ExtraData.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bp { }
+	internal struct vector_ExtraData { }
 
 	/// <summary>vector of psd.ImageData.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bq { }
+	internal struct vector_ImageData { }
 
-	/// <summary>A 16-bit value at 0 and a 32-bit value at 4, as rj builds it.</summary>
+	/// <summary>A 16-bit value at 0 and a 32-bit value at 4, as its Construct builds it.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
-	internal struct br { }
+	internal struct pair { }
 
-	/// <summary>allocator of br.</summary>
-	internal struct bs { }
+	/// <summary>allocator of pair.</summary>
+	internal struct allocator_pair { }
 
-	/// <summary>vector of bu.</summary>
+	/// <summary>vector of vector_vector_char.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bt { }
+	internal struct vector_vector_vector_char { }
 
 	/// <summary>vector of byte vectors.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bu { }
+	internal struct vector_vector_char { }
 
 	/// <summary>allocator of char.</summary>
-	internal struct bw { }
+	internal struct allocator_char { }
 
 	/// <summary>basic_istream&lt;char&gt;, only handed on.</summary>
-	internal struct bx { }
+	internal struct basic_istream_char { }
 
 	/// <summary>basic_streambuf&lt;char&gt;, only handed on.</summary>
-	internal struct bz { }
+	internal struct basic_streambuf_char { }
 
 	/// <summary>basic_ios&lt;char&gt;, only handed on.</summary>
-	internal struct ca { }
+	internal struct basic_ios_char { }
 
 	internal struct cb { }
 
@@ -77,7 +77,7 @@ namespace std {
 
 	/// <summary>The storage of a narrow string.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
-	internal struct ce {
+	internal struct _String_val_char {
 		/// <summary>The 16-byte inline buffer or the heap pointer.</summary>
 		[StructLayout(LayoutKind.Sequential, Size = 16)]
 		internal struct _Bxty { }
@@ -85,7 +85,7 @@ namespace std {
 
 	/// <summary>The storage of a wide string.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
-	internal struct cf {
+	internal struct _String_val_wchar_t {
 		[StructLayout(LayoutKind.Sequential, Size = 16)]
 		internal struct _Bxty { }
 	}
@@ -93,36 +93,36 @@ namespace std {
 	internal struct cg { }
 
 	/// <summary>allocator of psd.bm.</summary>
-	internal struct ch { }
+	internal struct allocator_bm { }
 
 	/// <summary>allocator of psd.ImageResourceBlock.</summary>
-	internal struct ci { }
+	internal struct allocator_ImageResourceBlock { }
 
 	/// <summary>allocator of psd.Layer.</summary>
-	internal struct cj { }
+	internal struct allocator_Layer { }
 
 	/// <summary>allocator of psd.ExtraData.</summary>
-	internal struct ck { }
+	internal struct allocator_ExtraData { }
 
 	/// <summary>allocator of psd.ImageData.</summary>
-	internal struct cl { }
+	internal struct allocator_ImageData { }
 
 	internal struct cm { }
 
 	internal struct cn { }
 
 	/// <summary>allocator of byte vectors.</summary>
-	internal struct co { }
+	internal struct allocator_vector_char { }
 
 	/// <summary>A char allocator at 0 and a char pointer at 4, as np and nq read it.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	internal struct cp { }
 
-	/// <summary>allocator of bu.</summary>
-	internal struct cq { }
+	/// <summary>allocator of vector_vector_char.</summary>
+	internal struct allocator_vector_vector_char { }
 
 	/// <summary>allocator of wchar_t.</summary>
-	internal struct cr { }
+	internal struct allocator_wchar_t { }
 
 	/// <summary>ios_base, only handed on.</summary>
 	internal struct ios_base { }
