@@ -40,7 +40,7 @@ namespace Velnetro.Common.Collections
             switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Add:
-                    CollectionObserverHelper.OnAdd(e, this.MapFunc, (IList<TOut>)this.Result);
+                    CollectionObserverHelper.OnAdd(e, this.MapFunc, this.Result);
                     break;
 
                 case NotifyCollectionChangedAction.Remove:
@@ -54,7 +54,7 @@ namespace Velnetro.Common.Collections
 
                 default:
                     // Replace and Reset call mapFunc again for every source item.
-                    CollectionObserverHelper.OnReset(this.Observed, this.MapFunc, (IList<TOut>)this.Result);
+                    CollectionObserverHelper.OnReset(this.Observed, this.MapFunc, this.Result);
                     break;
             }
         }
